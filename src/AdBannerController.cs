@@ -114,8 +114,6 @@ public class AdBannerController : MonoBehaviour {
       offer1.AppURL = root [0][appURLKey].Value;
       offer1.Platform = GetPlatform(root[0][platformKey].Value);
       offer1.OfferType = GetOfferType(root [0][offerTypeKey].Value);
-      // int.Parse throws FormatException on an empty or non-numeric value, which is not a
-      // UnityException and so escapes the catch below.
       offer1.OfferValue = int.Parse(root [0][offerValueKey].Value);
       Debug.Log("---------OFFERS----------");
       Debug.Log("App Name:"+offer1.AppName);
@@ -127,7 +125,7 @@ public class AdBannerController : MonoBehaviour {
       Debug.Log("Offer Value:"+offer1.OfferValue);
       
     }
-    catch(UnityException ex) {
+    catch(System.Exception ex) {
       Debug.LogError("Error occured while parsing Offers list JSON:"+ex);
     }
   }

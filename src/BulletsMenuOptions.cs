@@ -1,5 +1,4 @@
 using UnityEngine;
-using JetFighter;
 
 /// <summary>
 /// Callback slots of the bullets menu; BackButton is a slot, not an ammunition type.

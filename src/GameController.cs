@@ -591,18 +591,18 @@ public class GameController : MonoBehaviour {
 	}
 
 	public void RegisterMenuCallbacks(){
-		menuController.RegisterMenuOptionCallback (MenuType.PauseMenu, (int)PauseMenuToggleButtons.Resume, OnPauseMenuResumeSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.PauseMenu, (int)PauseMenuToggleButtons.Options, OnPauseMenuOptionsSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.PauseMenu, (int)PauseMenuToggleButtons.Store, OnPauseMenuStoreSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.PauseMenu, (int)PauseMenuToggleButtons.EndGame, OnPauseMenuEndGameSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.PauseMenu, (int)PauseMenuOptions.Resume, OnPauseMenuResumeSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.PauseMenu, (int)PauseMenuOptions.Options, OnPauseMenuOptionsSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.PauseMenu, (int)PauseMenuOptions.Store, OnPauseMenuStoreSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.PauseMenu, (int)PauseMenuOptions.EndGame, OnPauseMenuEndGameSelected);
 
-		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuToggleButtons.SoundOn, OnOptionsMenuSoundOnSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuToggleButtons.SoundOff, OnOptionsMenuSoundOffSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuToggleButtons.MusicOn, OnOptionsMenuMusicOnSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuToggleButtons.MusicOff, OnOptionsMenuMusicOffSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuToggleButtons.VehicleControlTilt, OnOptionsMenuVehicleControlTiltSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuToggleButtons.VehicleControlTouch, OnOptionsMenuVehicleControlTouchSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuToggleButtons.Ok, OnOptionsMenuOkSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuOptions.SoundOn, OnOptionsMenuSoundOnSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuOptions.SoundOff, OnOptionsMenuSoundOffSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuOptions.MusicOn, OnOptionsMenuMusicOnSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuOptions.MusicOff, OnOptionsMenuMusicOffSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuOptions.VehicleControlTilt, OnOptionsMenuVehicleControlTiltSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuOptions.VehicleControlTouch, OnOptionsMenuVehicleControlTouchSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.OptionsMenu, (int)OptionsMenuOptions.Ok, OnOptionsMenuOkSelected);
 
 		// The casts give null if the registered menu is not of the expected type, and the
 		// following call would then throw.
@@ -615,8 +615,8 @@ public class GameController : MonoBehaviour {
 		menuController.RegisterMenuOptionCallback (MenuType.CoinConverterMenu, (int)CoinConverterMenuOptions.Missiles, OnCoinConverterMenuMissilesSelected);
 		menuController.RegisterMenuOptionCallback (MenuType.CoinConverterMenu, (int)CoinConverterMenuOptions.M134Bullets, OnCoinConverterMenuM134BulletsSelected);
 		menuController.RegisterMenuOptionCallback (MenuType.CoinConverterMenu, (int)CoinConverterMenuOptions.SimpleGunBullets, OnCoinConverterMenuSimpleGunBulletsSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.CoinConverterMenu, (int)CoinConverterMenuOptions.Ok, OnCoinConverterMenuOkSelected);
-		menuController.RegisterMenuOptionCallback (MenuType.CoinConverterMenu, (int)CoinConverterMenuOptions.Purchase, OnCoinConverterMenuPurchaseCoinSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.CoinConverterMenu, (int)CoinConverterMenuOptions.OkButton, OnCoinConverterMenuOkSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.CoinConverterMenu, (int)CoinConverterMenuOptions.PurchaseCoinsButton, OnCoinConverterMenuPurchaseCoinSelected);
 
 		CoinConverterMenu ccMenu = menuController.GetMenu (MenuType.CoinConverterMenu) as CoinConverterMenu;
 		ccMenu.RegisterInitCallback (UpdateCoinConverterMenu);
@@ -625,7 +625,7 @@ public class GameController : MonoBehaviour {
 		menuController.RegisterMenuOptionCallback (MenuType.PurchaseCoinsMenu, (int)PurchaseCoinsMenuOptions.CoinBag2, OnPurchaseCoinsMenuCoinBag2Selected);
 		menuController.RegisterMenuOptionCallback (MenuType.PurchaseCoinsMenu, (int)PurchaseCoinsMenuOptions.CoinBag3, OnPurchaseCoinsMenuCoinBag3Selected);
 		menuController.RegisterMenuOptionCallback (MenuType.PurchaseCoinsMenu, (int)PurchaseCoinsMenuOptions.CoinBag4, OnPurchaseCoinsMenuCoinBag4Selected);
-		menuController.RegisterMenuOptionCallback (MenuType.PurchaseCoinsMenu, (int)PurchaseCoinsMenuOptions.Ok, OnPurchaseCoinsMenuOkSelected);
+		menuController.RegisterMenuOptionCallback (MenuType.PurchaseCoinsMenu, (int)PurchaseCoinsMenuOptions.OkButton, OnPurchaseCoinsMenuOkSelected);
 
 		PurchaseCoinsMenu pcMenu = menuController.GetMenu (MenuType.PurchaseCoinsMenu) as PurchaseCoinsMenu;
 		pcMenu.RegisterInitCallback (UpdatePurchaseCoinsMenu);

@@ -90,12 +90,12 @@ public class MainSceneController : MonoBehaviour {
 		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.SoundOff), OnOptionsMenuSoundOffSelected);
 		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.MusicOn), OnOptionsMenuMusicOnSelected);
 		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.MusicOff), OnOptionsMenuMusicOffSelected);
-		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.VCTilt), OnOptionsMenuVCTiltSelected);
-		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.VCTouch), OnOptionsMenuVCTouchSelected);
-		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.GCLow), OnOptionsMenuGCLowSelected);
-		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.GCMedium), OnOptionsMenuGCMediumSelected);
-		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.GCHigh), OnOptionsMenuGCHighSelected);
-		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.OK), OnOptionsMenuOkSelected);
+		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.VehicleControlTilt), OnOptionsMenuVCTiltSelected);
+		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.VehicleControlTouch), OnOptionsMenuVCTouchSelected);
+		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.GraphicsControlLow), OnOptionsMenuGCLowSelected);
+		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.GraphicsControlMedium), OnOptionsMenuGCMediumSelected);
+		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.GraphicsControlHigh), OnOptionsMenuGCHighSelected);
+		menuController.RegisterMenuOptionCallback(MenuType.OptionsMenu, (int)(OptionsMenuOptions.Ok), OnOptionsMenuOkSelected);
 		menuController.RegisterMenuOptionCallback(MenuType.QuitGameWindowMenu, (int)(QuitGameWindowOptions.Yes), OnQuitGameYesSelected);
 		menuController.RegisterMenuOptionCallback(MenuType.QuitGameWindowMenu, (int)(QuitGameWindowOptions.No), OnQuitGameNoSelected);
 	}

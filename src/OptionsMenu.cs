@@ -37,7 +37,7 @@ public class OptionsMenu : Menu
 	public override void Awake ()
 	{
 		base.Awake ();
-		SetMenuType (Menu.MenuType.OptionsMenu);
+		SetMenuType (MenuType.OptionsMenu);
 
 		optionCallbacks = new Dictionary<OptionsMenuOptions, List<MENU_SELECTION_CALLBACK>> ();
 	}

@@ -206,11 +206,11 @@ public class SceneSelectionController : MonoBehaviour
 
     private void RegisterPurchaseCoinsCallback()
     {
-        purchaseCoinsMenu.RegisterCallback(PurchaseCoinsMenuOptions.CoinBag1, OnPurchaseCoinsMenuCoinBag1Selected);
-        purchaseCoinsMenu.RegisterCallback(PurchaseCoinsMenuOptions.CoinBag2, OnPurchaseCoinsMenuCoinBag2Selected);
-        purchaseCoinsMenu.RegisterCallback(PurchaseCoinsMenuOptions.CoinBag3, OnPurchaseCoinsMenuCoinBag3Selected);
-        purchaseCoinsMenu.RegisterCallback(PurchaseCoinsMenuOptions.CoinBag4, OnPurchaseCoinsMenuCoinBag4Selected);
-        purchaseCoinsMenu.RegisterCallback(PurchaseCoinsMenuOptions.Ok, OnPurchaseCoinsMenuOkSelected);
+        purchaseCoinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.CoinBag1, OnPurchaseCoinsMenuCoinBag1Selected);
+        purchaseCoinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.CoinBag2, OnPurchaseCoinsMenuCoinBag2Selected);
+        purchaseCoinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.CoinBag3, OnPurchaseCoinsMenuCoinBag3Selected);
+        purchaseCoinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.CoinBag4, OnPurchaseCoinsMenuCoinBag4Selected);
+        purchaseCoinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.OkButton, OnPurchaseCoinsMenuOkSelected);
 
         purchaseCoinsMenu.RegisterInitCallback(UpdateCoinsMenu);
     }

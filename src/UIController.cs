@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public delegate void UI_EVENT_CALLBACK ();
 
 /// <summary>
 /// Turns tilt, keyboard and on-screen buttons into per-element events and passes them to registered

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JetFighter;
 
 /// <summary>
 /// Reports trigger contacts with objects on the "Vehicle" layer through a callback and toggles a

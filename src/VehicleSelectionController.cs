@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using JetFighter;
 using UnityEngine.UI;
 
 /// <summary>
@@ -425,7 +424,7 @@ public class VehicleSelectionController : MonoBehaviour
         coinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.CoinBag2, OnCoinsMenuCoinBag2Selected);
         coinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.CoinBag3, OnCoinsMenuCoinBag3Selected);
         coinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.CoinBag4, OnCoinsMenuCoinBag4Selected);
-        coinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.BackButton, OnCoinsMenuBackSelected);
+        coinsMenu.RegisterCallback((int)PurchaseCoinsMenuOptions.OkButton, OnCoinsMenuBackSelected);
         coinsMenu.RegisterInitCallback(UpdateCoinsMenu);
     }
 

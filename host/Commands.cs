@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -79,6 +80,9 @@ public static class Commands {
 	/// </summary>
 	public static bool Visible(GameObject go) {
 		if(!go.activeInHierarchy) return false;
+		// An arrow that its ButtonBlink fades out.
+		ButtonBlink blink = go.GetComponent<ButtonBlink>();
+		if(blink != null && !(bool)typeof(ButtonBlink).GetField("show", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(blink)) return false;
 		for(Transform t = go.transform; t != null; t = t.parent) {
 			Animator animator = t.GetComponent<Animator>();
 			if(animator != null && animator.GetCurrentAnimatorStateInfo(0).IsName("Closed")) return false;
@@ -102,7 +106,7 @@ public static class Commands {
 		List<string> open = new List<string>();
 		foreach(GameObject go in EnginePlayer.sceneObjects) {
 			Animator animator = go.GetComponent<Animator>();
-			if(go.activeInHierarchy && animator != null && animator.GetBool("IsOpen")) open.Add(go.name);
+			if(go.activeInHierarchy && animator != null && (animator.GetBool("IsOpen") || animator.GetCurrentAnimatorStateInfo(0).IsName("Open"))) open.Add(go.name);
 		}
 		screen.Append("open: ").Append(open.Count > 0 ? string.Join(", ", open) : "none").Append('\n');
 		foreach(GameObject go in EnginePlayer.sceneObjects) {
@@ -111,7 +115,11 @@ public static class Commands {
 			Button button = go.GetComponent<Button>();
 			Toggle toggle = go.GetComponent<Toggle>();
 			if(text != null) screen.Append("  ").Append(go.name).Append(": \"").Append(text.text).Append("\"\n");
-			if(button != null) screen.Append("  [").Append(go.name).Append(']').Append(button.interactable ? "" : " (not interactable)").Append('\n');
+			if(button != null) {
+				screen.Append("  [").Append(go.name).Append(']').Append(button.interactable ? "" : " (not interactable)");
+				if(button.image != null && button.image.sprite != null) screen.Append(" {").Append(button.image.sprite.name).Append('}');
+				screen.Append('\n');
+			}
 			if(toggle != null) screen.Append("  <").Append(go.name).Append("> ").Append(toggle.isOn ? "on" : "off").Append('\n');
 		}
 		return screen.ToString().TrimEnd('\n');

@@ -20,9 +20,7 @@ public static class VehicleSelectionSetup {
 
 	public static void Build() {
 		VehicleSelectionController controller = null;
-		GameObject settingsGo = Obj("Settings");
-		settingsGo.tag = Settings.TAG;
-		Settings settings = settingsGo.AddComponent<Settings>();
+		Settings settings = Obj("Settings").AddComponent<Settings>();	// for CoinsPurchaseController
 		LevelLoader levelLoader = Panel<LevelLoader>("LevelLoader", null, "playBGM", true);
 
 		Transform canvas = Ui("Canvas", null).transform;

@@ -176,7 +176,7 @@ public static class RaceSetup {
 			bullet.tag = BulletController.BULLET_TAG;
 			SceneKit.Box(bullet, new Vector3(0.5f, 0.5f, 3f), true);
 			SceneKit.Add<BulletController>(bullet, "bulletSpeed", guns[i + 2], "distance", guns[i + 3], "hitPoint", guns[i + 4]);
-			GameObject gun = SceneKit.Obj(type.ToString(), car.transform, new Vector3(i / 5 - 1, 1.2f, 1f), Vector3.one);
+			GameObject gun = SceneKit.Obj(type.ToString(), car.transform, new Vector3(i / 5 * 0.5f - 0.5f, 1.2f, 1f), Vector3.one);
 			GameObject firePoint = SceneKit.Obj("FirePoint", gun.transform, new Vector3(0f, 0f, 4.5f), Vector3.one);
 			firePoint.SetActive(false);
 			SceneKit.Add<GunController>(gun, "gunType", type, "fireDelayFrame", guns[i + 1], "firePoint", firePoint, "bullet", bullet);

@@ -83,6 +83,8 @@ namespace Soomla.Store.Example{
     /// Fires on any currency balance change, with amountAdded passed through.
     /// </summary>
     public void onCurrencyBalanceChanged(VirtualCurrency virtualCurrency, int balance, int amountAdded){
+      // The handler stays subscribed after its scene is unloaded.
+      if(this == null) return;
       if(purchaseCoinsCallbacks != null){
         foreach(PURCHASE_COINS_SUCCEEDED_CALLBACK callback in purchaseCoinsCallbacks){
           Debug.Log("Purchased! calling callbacks!");

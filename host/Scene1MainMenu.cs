@@ -18,15 +18,9 @@ public static class MainMenuSetup {
 		SceneKit.Button("Credits", main.transform, main.OnTitleButtonSelected);
 		SceneKit.Button("Quit", main.transform, main.OnQuitButtonSeleced);
 
-		OptionsMenu options = SceneKit.Panel<OptionsMenu>("OptionsMenu", null);
-		Transform o = options.transform;
-		SceneKit.Set(options, "soundToggle", SceneKit.Toggle("SoundToggle", o, options.OnSound));
-		SceneKit.Set(options, "musicToggle", SceneKit.Toggle("MusicToggle", o, options.OnMusic));
-		Button control = SceneKit.Button("VehicleControl", o, options.OnVehicleControlButtonSelected);
-		SceneKit.Set(options, "vehicleControlButtonText", SceneKit.Label("VehicleControlLabel", control.transform));
-		Button graphics = SceneKit.Button("Graphics", o, options.OnGraphicsControlButtonSelected);
+		OptionsMenu options = SceneKit.Options(null);
+		Button graphics = SceneKit.Button("Graphics", options.transform, options.OnGraphicsControlButtonSelected);
 		SceneKit.Set(options, "graphicsControlButtonText", SceneKit.Label("GraphicsLabel", graphics.transform));
-		SceneKit.Button("OptionsOk", o, options.OnOK);
 
 		QuitGameWindow quit = SceneKit.Panel<QuitGameWindow>("QuitGameWindow", null);
 		SceneKit.Button("Yes", quit.transform, quit.OnYesSelected);

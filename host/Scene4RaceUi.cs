@@ -72,17 +72,11 @@ public static class RaceUi {
 		SceneKit.Button("EndGame", pause.transform, pause.OnEndGameSelected);
 
 		// No graphics button: the race's options menu sets sound, music and the control method only.
-		OptionsMenu options = SceneKit.Panel<OptionsMenu>("OptionsMenu", menus);
-		Transform t = options.transform;
-		SceneKit.Set(options, "soundToggle", SceneKit.Toggle("SoundToggle", t, options.OnSound));
-		SceneKit.Set(options, "musicToggle", SceneKit.Toggle("MusicToggle", t, options.OnMusic));
-		Button control = SceneKit.Button("VehicleControl", t, options.OnVehicleControlButtonSelected);
-		SceneKit.Set(options, "vehicleControlButtonText", SceneKit.Label("VehicleControlLabel", control.transform));
-		SceneKit.Button("OptionsOk", t, options.OnOK);
+		OptionsMenu options = SceneKit.Options(menus);
 
 		// The store: owned counts, then one buy button per pack with its amount and coin price.
 		CoinConverterMenu store = SceneKit.Panel<CoinConverterMenu>("StoreMenu", menus);
-		t = store.transform;
+		Transform t = store.transform;
 		SceneKit.Set(store, "coins", Count("StoreCoins", t));
 		string[] packs = { "Hearts", "Missiles", "M134Bullets", "SimpleGunBullets" };
 		string[] owned = { "heartsCount", "missilesCount", "m134BulletsCount", "simpleGunBulletsCount" };

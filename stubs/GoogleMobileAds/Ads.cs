@@ -5,14 +5,6 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api {
 	public class AdSize {
-		public static readonly AdSize SmartBanner = new AdSize(0, 0);
-		public int Width;
-		public int Height;
-
-		public AdSize(int width, int height) {
-			Width = width;
-			Height = height;
-		}
 	}
 
 	public class AdRequest {

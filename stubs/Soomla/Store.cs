@@ -6,11 +6,7 @@ using UnityEngine;
 
 namespace Soomla.Store {
 	public interface IStoreAssets {
-		int GetVersion();
-		VirtualCurrency[] GetCurrencies();
-		VirtualGood[] GetGoods();
 		VirtualCurrencyPack[] GetCurrencyPacks();
-		VirtualCategory[] GetCategories();
 	}
 
 	public abstract class VirtualItem {
@@ -29,8 +25,7 @@ namespace Soomla.Store {
 		public VirtualCurrency(string name, string description, string itemId) : base(name, description, itemId) {}
 	}
 
-	public class VirtualGood : VirtualItem {
-		public VirtualGood(string name, string description, string itemId) : base(name, description, itemId) {}
+	public class VirtualGood {
 	}
 
 	public class VirtualCategory {

@@ -3,7 +3,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI {
 	public struct SpriteState {
-		public Sprite highlightedSprite, pressedSprite, disabledSprite;
+		public Sprite highlightedSprite, pressedSprite;
 	}
 
 	public class Selectable : MonoBehaviour {

@@ -55,10 +55,6 @@ namespace UnityEngine {
 	public class Animation : Behaviour {
 		string playing;
 
-		public bool isPlaying { get { return playing != null; } }
-		public string playingClip { get { return playing; } }
-
 		public bool Play(string animation) { playing = animation; return true; }
-		public bool Play() { return Play("default"); }
 	}
 }

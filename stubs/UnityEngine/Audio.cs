@@ -10,7 +10,7 @@ namespace UnityEngine {
 		bool playing;
 
 		public AudioClip clip { get { return clipField; } set { clipField = value; } }
-		public float volume { get { return volumeField; } set { volumeField = Mathf.Clamp01(value); } }
+		public float volume { get { return volumeField; } set { volumeField = Mathf.Clamp(value, 0f, 1f); } }
 		public float pitch { get { return pitchField; } set { pitchField = Mathf.Clamp(value, -3f, 3f); } }
 		public bool loop;
 		public bool isPlaying { get { return playing; } }

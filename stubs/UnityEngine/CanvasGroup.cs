@@ -1,7 +1,6 @@
-// Stand-in for the game engine (UnityEngine): CanvasGroup (values kept; Selectable.IsInteractable reads interactable).
+// Stand-in for the game engine (UnityEngine): CanvasGroup, its values kept.
 namespace UnityEngine {
 	public class CanvasGroup : Behaviour {
-		public float alpha = 1f;
 		public bool interactable = true;
 		public bool blocksRaycasts = true;
 	}

@@ -302,12 +302,6 @@ namespace UnityEngine {
 			if (!c.done) EnginePlayer.coroutines.Add(c);
 			return c;
 		}
-
-		public void StopAllCoroutines() {
-			foreach (Coroutine c in EnginePlayer.coroutines) {
-				if (c.owner == this) c.done = true;
-			}
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

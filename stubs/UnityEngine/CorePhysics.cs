@@ -3,11 +3,10 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+	public enum RigidbodyInterpolation { Interpolate }
+	public enum CollisionDetectionMode { ContinuousDynamic }
 	public enum RigidbodyConstraints {
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeAll = 126
 	}
 
 	public class Collider : Component {
@@ -45,7 +44,6 @@ namespace UnityEngine {
 		public Vector3 velocity;
 		public float mass = 1f;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public RigidbodyConstraints constraints;
 		public RigidbodyInterpolation interpolation;
 		public CollisionDetectionMode collisionDetectionMode;
@@ -78,13 +76,10 @@ namespace UnityEngine {
 		public Collider collider;
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct LayerMask {
 		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
 			"FenceLeft", "FenceRight", "Road", "Vehicle", "GhostVehicle" };
@@ -92,17 +87,9 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		static readonly HashSet<int> ignored = new HashSet<int>();
 		static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) {
-			int key = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
-			if (ignore) ignored.Add(key); else ignored.Remove(key);
-		}
-
-		static bool Ignored(int a, int b) { return ignored.Contains(Math.Min(a, b) * 32 + Math.Max(a, b)); }
-
-		internal static void Reset() { ignored.Clear(); contacts.Clear(); }
+		internal static void Reset() { contacts.Clear(); }
 
 		static bool Live(Collider c) {
 			return !c.destroyed && c.enabled && c.gameObject.activeInHierarchy && !c.gameObject.isPrefab;
@@ -124,7 +111,7 @@ namespace UnityEngine {
 			for (int i = 0; i < live.Count; i++) {
 				for (int j = i + 1; j < live.Count; j++) {
 					if (ReferenceEquals(rbs[i], rbs[j])) continue;
-					if (Ignored(live[i].gameObject.layer, live[j].gameObject.layer) || !bounds[i].Intersects(bounds[j])) continue;
+					if (!bounds[i].Intersects(bounds[j])) continue;
 					var pair = (live[i], live[j]);
 					now.Add(pair);
 					events.Add((live[i], live[j], contacts.Contains(pair) ? "Stay" : "Enter"));

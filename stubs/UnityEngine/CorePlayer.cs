@@ -136,8 +136,8 @@ namespace UnityEngine {
 	}
 
 	public enum RuntimePlatform {
-		OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer,
-		Android, LinuxPlayer, LinuxEditor, WebGLPlayer
+		OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer,
+		Android, LinuxPlayer
 	}
 
 	public static class Application {
@@ -194,9 +194,7 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None, Backspace, Tab, Return, Escape, Space, LeftArrow, RightArrow, UpArrow, DownArrow,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, LeftShift, RightShift, LeftControl, RightControl
+		Return, Escape, Space, LeftArrow, RightArrow, UpArrow, DownArrow
 	}
 
 	public static class Input {

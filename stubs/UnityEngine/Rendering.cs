@@ -36,7 +36,7 @@ namespace UnityEngine {
 			textures = new Dictionary<string, Texture>(source.textures);
 		}
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Color color { get { return GetColor("_Color"); } }
 
 		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : Color.white; }
 		public void SetColor(string name, Color value) { colors[name] = value; }
@@ -55,15 +55,13 @@ namespace UnityEngine {
 			set { mats = new Material[] { value }; }
 		}
 
-		public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); } }
-
 		// Like the engine, .material/.materials give this renderer its own copies the first time.
 		public Material material {
 			get { return Own().Length > 0 ? mats[0] : null; }
 			set { sharedMaterial = value; }
 		}
 
-		public Material[] materials { get { return (Material[])Own().Clone(); } set { sharedMaterials = value; } }
+		public Material[] materials { get { return (Material[])Own().Clone(); } }
 
 		Material[] Own() {
 			for (int i = 0; i < mats.Length; i++) {

@@ -11,13 +11,11 @@ namespace UnityEngine {
 		volatile bool done;
 		string textField, errorField;
 
-		public string url { get; private set; }
 		public bool isDone { get { return done; } }
 		public string text { get { return textField ?? ""; } }
 		public string error { get { return errorField; } }
 
 		public WWW(string url) {
-			this.url = url;
 			Uri uri;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) {
 				Finish(null, "Unsupported URL");

@@ -7,8 +7,7 @@ using UnityEngine.UI;
 public static class MainMenuSetup {
 
 	public static void Build() {
-		Settings settings = SceneKit.Add<Settings>(SceneKit.Obj("Settings"));
-		settings.tag = Settings.TAG;
+		Settings settings = SceneKit.Settings();
 		LevelLoader loader = SceneKit.Panel<LevelLoader>("LevelLoader", null, "playBGM", true);
 
 		MainMenu main = SceneKit.Panel<MainMenu>("MainMenu", null);

@@ -20,7 +20,7 @@ public static class VehicleSelectionSetup {
 
 	public static void Build() {
 		VehicleSelectionController controller = null;
-		Settings settings = Obj("Settings").AddComponent<Settings>();	// for CoinsPurchaseController
+		Settings settings = SceneKit.Settings();	// for CoinsPurchaseController
 		LevelLoader levelLoader = Panel<LevelLoader>("LevelLoader", null, "playBGM", true);
 
 		Transform canvas = Ui("Canvas", null).transform;

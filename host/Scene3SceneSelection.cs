@@ -6,8 +6,7 @@ using Soomla.Store.Example;
 public static class SceneSelectionSetup {
 
 	public static void Build() {
-		Settings settings = SceneKit.Add<Settings>(SceneKit.Obj("Settings"));
-		settings.tag = Settings.TAG;
+		Settings settings = SceneKit.Settings();
 		LevelLoader loader = SceneKit.Panel<LevelLoader>("LevelLoader", null, "playBGM", true);
 
 		// Each scene: its button (normal sprite, pressed sprite = highlight), buy button and price.

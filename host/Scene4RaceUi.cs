@@ -20,14 +20,8 @@ public static class RaceUi {
 	static readonly string[] hudNames = { "LeftArrow", "RightArrow", "Fire", "M134", "SimpleGun", "Missiles", "Hearts", "Coins", "Score", "Pause", "Back" };
 
 	public static void Build() {
-		GameObject go = SceneKit.Obj("Settings");
-		go.tag = Settings.TAG;
-		settings = go.AddComponent<Settings>();
-
-		go = SceneKit.Ui("LevelLoader", null);
-		SceneKit.OpenClose(go);
-		go.AddComponent<CanvasGroup>();
-		levelLoader = SceneKit.Add<LevelLoader>(go, "playBGM", false); // the race plays its own music (GameController)
+		settings = SceneKit.Settings();
+		levelLoader = SceneKit.Panel<LevelLoader>("LevelLoader", null, "playBGM", false); // the race plays its own music (GameController)
 
 		BuildHud();
 		BuildMenus();

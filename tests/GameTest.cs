@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -23,6 +24,29 @@ public abstract class GameTest : IDisposable {
 	protected void Load(int index) {
 		Application.LoadLevelAsync(index);
 		EnginePlayer.Frame();
+	}
+
+	protected static string Label(string name) {
+		return Commands.Find<Text>(name)?.text;
+	}
+
+	protected static bool Shown(string button) {
+		return Commands.Find<Button>(button) != null;
+	}
+
+	/// <summary>
+	/// A player save holding these coins and hearts, as the game writes it.
+	/// </summary>
+	protected static void SavePlayer(int coins, int hearts = 0) {
+		PlayerData player = new PlayerData();
+		player.SetCollectibleCount(new Dictionary<CollectibleType, int> { { CollectibleType.CoinBag, coins }, { CollectibleType.Heart, hearts } });
+		DataManager.SetPlayerData(player);
+		DataManager.SavePlayerData();
+	}
+
+	protected static int Saved(CollectibleType type) {
+		Assert.True(DataManager.LoadPlayerData());
+		return DataManager.GetPlayerData().GetCollectiblesCount()[type];
 	}
 
 	protected bool Logged(string text) {

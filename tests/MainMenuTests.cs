@@ -6,10 +6,6 @@ using Xunit;
 
 public class MainMenuTests : GameTest {
 
-	static string Label(string name) { return Commands.Find<Text>(name).text; }
-
-	static bool Visible(string name) { return Commands.Find<Button>(name) != null; }
-
 	static void Click(string name) { Assert.Null(Commands.Click(name)); }
 
 	void Start() {
@@ -36,7 +32,7 @@ public class MainMenuTests : GameTest {
 		Assert.Contains("scene 0: logo", Commands.Show());
 		Commands.Wait(3);
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.True(Visible("Play"));
+		Assert.True(Shown("Play"));
 	}
 
 	[Fact]
@@ -61,7 +57,7 @@ public class MainMenuTests : GameTest {
 		Click("VehicleControl");
 		Click("Graphics");
 		Click("OptionsOk");
-		Assert.True(Visible("Play"));
+		Assert.True(Shown("Play"));
 
 		EnginePlayer.Reset();
 		Start();
@@ -78,11 +74,11 @@ public class MainMenuTests : GameTest {
 		foreach(string panel in new[] { "Info", "Credits" }) {
 			Click(panel);
 			Assert.Contains(panel + "Panel", Commands.Show());
-			Assert.False(Visible("Play"));
+			Assert.False(Shown("Play"));
 			Click(panel + "Close");
 			Commands.Wait(0.5f);
-			Assert.False(Visible(panel + "Close"));
-			Assert.True(Visible("Play"));
+			Assert.False(Shown(panel + "Close"));
+			Assert.True(Shown("Play"));
 		}
 	}
 
@@ -91,12 +87,12 @@ public class MainMenuTests : GameTest {
 		PlayerPrefs.SetString("seen", "1");
 		Start();
 		Click("Quit");
-		Assert.True(Visible("Yes") && !Visible("Play"));
+		Assert.True(Shown("Yes") && !Shown("Play"));
 		Click("No");
-		Assert.True(Visible("Play") && !Visible("Yes"));
+		Assert.True(Shown("Play") && !Shown("Yes"));
 		Commands.Key("Escape", true);
 		Commands.Key("Escape", false);
-		Assert.True(Visible("Yes") && !Visible("Play"));
+		Assert.True(Shown("Yes") && !Shown("Play"));
 		Click("Yes");
 		Assert.True(EnginePlayer.quit);
 		Assert.False(PlayerPrefs.HasKey("seen"));
@@ -180,9 +176,9 @@ public class MainMenuTests : GameTest {
 		Commands.Key("Escape", true);
 		Assert.Equal(MenuType.QuitGameWindowMenu, menus.GetCurrentMenu().GetMenuType());
 		Assert.Equal(MenuType.OptionsMenu, menus.GetPreviousMenu().GetMenuType());
-		Assert.False(Visible("OptionsOk"));
+		Assert.False(Shown("OptionsOk"));
 		Click("No");
 		Assert.Equal(MenuType.MainMenu, menus.GetCurrentMenu().GetMenuType());
-		Assert.True(Visible("Play") && !Visible("Yes"));
+		Assert.True(Shown("Play") && !Shown("Yes"));
 	}
 }

@@ -6,10 +6,7 @@ using Xunit;
 public class RaceMenuTests : GameTest {
 
 	void Race(int coins, int hearts) {
-		PlayerData player = new PlayerData();
-		player.SetCollectibleCount(new Dictionary<CollectibleType, int> { { CollectibleType.CoinBag, coins }, { CollectibleType.Heart, hearts } });
-		DataManager.SetPlayerData(player);
-		DataManager.SavePlayerData();
+		SavePlayer(coins, hearts);
 		Random.InitState(7);
 		Load(4);
 		Commands.Wait(1);
@@ -33,14 +30,7 @@ public class RaceMenuTests : GameTest {
 
 	static int Count(string name) {
 		Commands.Wait(0.5f);
-		return int.Parse(Commands.Find<Text>(name).text);
-	}
-
-	static bool Shown(string name) { return Commands.Find<Button>(name) != null; }
-
-	static Dictionary<CollectibleType, int> Saved() {
-		DataManager.LoadPlayerData();
-		return DataManager.GetPlayerData().GetCollectiblesCount();
+		return int.Parse(Label(name));
 	}
 
 	static GoogleMobileAdsDemoScript Ads() {
@@ -56,7 +46,7 @@ public class RaceMenuTests : GameTest {
 		Assert.Equal(GameState.GameStarted, GameController.GetGameState());
 		Assert.Equal(0, Count("Hearts"));
 		Crash();
-		int coins = Saved()[CollectibleType.CoinBag];
+		int coins = Saved(CollectibleType.CoinBag);
 		Release("Continue");
 		Assert.Equal(GameState.GameOver, GameController.GetGameState());
 		Commands.Click("BuyHearts");
@@ -64,8 +54,8 @@ public class RaceMenuTests : GameTest {
 		Release("ScoreEndGame");
 		Commands.Wait(2);
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Equal(1, Saved()[CollectibleType.Heart]);
-		Assert.Equal(coins - 250, Saved()[CollectibleType.CoinBag]);
+		Assert.Equal(1, Saved(CollectibleType.Heart));
+		Assert.Equal(coins - 250, Saved(CollectibleType.CoinBag));
 	}
 
 	[Fact]
@@ -76,7 +66,7 @@ public class RaceMenuTests : GameTest {
 			Assert.Equal(cost, Count("ContinueHearts"));
 			Release("Continue");
 		}
-		Assert.Equal(0, Saved()[CollectibleType.Heart]);
+		Assert.Equal(0, Saved(CollectibleType.Heart));
 	}
 
 	[Fact]
@@ -156,7 +146,7 @@ public class RaceMenuTests : GameTest {
 		Assert.Equal(0, Count("CoinShopCoins"));
 		Soomla.Store.StoreEvents.OnCurrencyBalanceChanged(null, 0, 1000);
 		Assert.Equal(1000, Count("CoinShopCoins"));
-		Assert.Equal(1000, Saved()[CollectibleType.CoinBag]);
+		Assert.Equal(1000, Saved(CollectibleType.CoinBag));
 		Commands.Click("CoinShopBack");
 		Assert.Equal(1000, Count("StoreCoins"));
 	}

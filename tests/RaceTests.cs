@@ -9,7 +9,6 @@ public class RaceTests : GameTest {
 	static GameObject Player { get { return GameObject.FindGameObjectWithTag(PlayerVehicleController.TAG); } }
 	static float X { get { return Player.transform.position.x; } }
 	static GroundController Grounds { get { return Object.FindObjectsOfType<GroundController>()[0]; } }
-	static string Label(string name) { return Commands.Find<Text>(name).text; }
 	static int Count(string name) { return int.Parse(Label(name)); }
 	static GameObject Named(string name) { return EnginePlayer.sceneObjects.First(g => g.name == name); }
 

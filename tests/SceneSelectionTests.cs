@@ -6,10 +6,7 @@ using Xunit;
 public class SceneSelectionTests : GameTest {
 
 	static void Seed(int coins, params SceneItems[] owned) {
-		PlayerData player = new PlayerData();
-		player.SetCollectibleCount(new Dictionary<CollectibleType, int> { { CollectibleType.CoinBag, coins } });
-		DataManager.SetPlayerData(player);
-		DataManager.SavePlayerData();
+		SavePlayer(coins);
 		SceneData scenes = new SceneData();
 		scenes.SetSelectedScene(SceneItems.Lawn);
 		List<SceneData.SceneDetails> details = new List<SceneData.SceneDetails>();
@@ -18,13 +15,6 @@ public class SceneSelectionTests : GameTest {
 		DataManager.SetSceneData(scenes);
 		DataManager.SaveSceneData();
 	}
-
-	static int SavedCoins() {
-		DataManager.LoadPlayerData();
-		return DataManager.GetPlayerData().GetCollectiblesCount()[CollectibleType.CoinBag];
-	}
-
-	static bool Shown(string name) { return Commands.Find<Button>(name) != null; }
 
 	[Fact]
 	public void ABoughtSceneIsHighlightedAndGoRacesOnIt() {
@@ -55,7 +45,7 @@ public class SceneSelectionTests : GameTest {
 		Assert.Null(Commands.Click("Dessert"));
 		Assert.Contains("[Dessert] {DessertHighlight}", Commands.Show());
 		Assert.Equal("0", Commands.Find<Text>("Coins").text);
-		Assert.Equal(0, SavedCoins());
+		Assert.Equal(0, Saved(CollectibleType.CoinBag));
 		DataManager.LoadSceneData();
 		Assert.True(DataManager.GetSceneData().GetSceneDetails()[SceneItems.Dessert]);
 	}
@@ -72,18 +62,18 @@ public class SceneSelectionTests : GameTest {
 		Assert.Equal("1999", Commands.Find<Text>("Coins").text);
 		Commands.Click("CoinBag1");
 		Assert.True(Logged("not paid"));
-		Assert.Equal(1999, SavedCoins());
+		Assert.Equal(1999, Saved(CollectibleType.CoinBag));
 		Soomla.Store.StoreEvents.OnCurrencyBalanceChanged(null, 0, 1000);
 		Commands.Wait(0.5f);
 		Assert.Equal("2999", Commands.Find<Text>("Coins").text);
-		Assert.Equal(2999, SavedCoins());
+		Assert.Equal(2999, Saved(CollectibleType.CoinBag));
 		Commands.Key("Escape", true);
 		Commands.Key("Escape", false);
 		Commands.Wait(0.5f);
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.False(Shown("CoinBag1"));
 		Commands.Click("BuyCity");
-		Assert.Equal(999, SavedCoins());
+		Assert.Equal(999, Saved(CollectibleType.CoinBag));
 		Assert.Null(Commands.Click("City"));
 	}
 

@@ -8,27 +8,13 @@ using Xunit;
 
 public class VehicleSelectionTests : GameTest {
 
-	static void Seed(int coins) {
-		PlayerData player = new PlayerData();
-		player.SetCollectibleCount(new Dictionary<CollectibleType, int> { { CollectibleType.CoinBag, coins } });
-		DataManager.SetPlayerData(player);
-		DataManager.SavePlayerData();
-	}
-
-	static int Saved(CollectibleType type) {
-		Assert.True(DataManager.LoadPlayerData());
-		return DataManager.GetPlayerData().GetCollectiblesCount()[type];
-	}
-
 	static VehicleData SavedCars() {
 		Assert.True(DataManager.LoadVehicleData());
 		return DataManager.GetVehicleData();
 	}
 
-	static string Text(string name) { return Commands.Find<Text>(name)?.text; }
-	static bool Shows(string button) { return Commands.Find<Button>(button) != null; }
 	static bool Can(string button) { return Commands.Find<Button>(button).interactable; }
-	static bool ShopOpen() { return Shows("CoinBag1"); }
+	static bool ShopOpen() { return Shown("CoinBag1"); }
 	static string Shown() { return string.Join(",", Enum.GetNames(typeof(VehicleName)).Where(n => Commands.Find<Vehicle>(n) != null)); }
 	static string Paint() { return Commands.Find<MeshRenderer>("Body").material.GetTexture("_MainTex")?.name; }
 
@@ -42,21 +28,21 @@ public class VehicleSelectionTests : GameTest {
 		Load(2);
 		Commands.Wait(1);
 		Assert.Equal("VolksWagen", Shown());
-		Assert.False(Shows("LeftArrow"));
-		Assert.Equal("Volkeswagen Vento", Text("CarName"));
+		Assert.False(Shown("LeftArrow"));
+		Assert.Equal("Volkeswagen Vento", Label("CarName"));
 		Assert.True(Can("Go"));
 		Click("RightArrow");
 		Assert.Equal("Camero", Shown());
-		Assert.True(Shows("LeftArrow") && Shows("RightArrow"));
-		Assert.Equal("Cheverolet Camero", Text("CarName"));
-		Assert.Equal("1500", Text("CarPrice"));
+		Assert.True(Shown("LeftArrow") && Shown("RightArrow"));
+		Assert.Equal("Cheverolet Camero", Label("CarName"));
+		Assert.Equal("1500", Label("CarPrice"));
 		Assert.False(Can("Go"));
 		Click("RightArrow");
 		Click("RightArrow");
 		Click("RightArrow");
 		Assert.Equal("Lamborgini", Shown());
-		Assert.Equal("3000", Text("CarPrice"));
-		Assert.False(Shows("RightArrow"));
+		Assert.Equal("3000", Label("CarPrice"));
+		Assert.False(Shown("RightArrow"));
 		Click("LeftArrow");
 		Assert.Equal("Porche", Shown());
 	}
@@ -77,17 +63,17 @@ public class VehicleSelectionTests : GameTest {
 
 	[Fact]
 	public void BuyingACarTakesCoinsAndOpensItsGuns() {
-		Seed(2000);
+		SavePlayer(2000);
 		Load(2);
 		Commands.Wait(1);
 		Click("RightArrow");
-		Assert.Equal("Buy the car first", Text("M134Price"));
+		Assert.Equal("Buy the car first", Label("M134Price"));
 		Click("BuyCar");
-		Assert.Equal("500", Text("Coins"));
+		Assert.Equal("500", Label("Coins"));
 		Assert.Equal(500, Saved(CollectibleType.CoinBag));
 		Assert.True(SavedCars().GetVehiclePurchaseStatus()[VehicleName.Camero]);
 		Assert.True(Can("Go"));
-		Assert.Equal("1000", Text("M134Price"));
+		Assert.Equal("1000", Label("M134Price"));
 		Assert.True(Can("BuyM134"));
 		Click("RightArrow");
 		Click("BuyCar");
@@ -97,15 +83,15 @@ public class VehicleSelectionTests : GameTest {
 
 	[Fact]
 	public void BuyingAGunArmsTheOwnedCar() {
-		Seed(1000);
+		SavePlayer(1000);
 		Load(2);
 		Commands.Wait(1);
 		Assert.Null(Commands.Find<Transform>("M134Gun"));
 		Click("BuyM134");
-		Assert.Equal("0", Text("Coins"));
+		Assert.Equal("0", Label("Coins"));
 		Assert.Equal(0, Saved(CollectibleType.CoinBag));
 		Assert.True(SavedCars().GetGunPurchaseStatus()[VehicleName.VolksWagen][GunType.M134]);
-		Assert.False(Shows("BuyM134"));
+		Assert.False(Shown("BuyM134"));
 		Assert.NotNull(Commands.Find<Transform>("M134Gun"));
 		Click("BuyMissileLauncher");
 		Assert.True(ShopOpen());
@@ -114,24 +100,24 @@ public class VehicleSelectionTests : GameTest {
 
 	[Fact]
 	public void AmmunitionPacksAreBoughtWithCoins() {
-		Seed(750);
+		SavePlayer(750);
 		Load(2);
 		Commands.Wait(1);
 		Click("BuyBullets");
 		Click("BuyMissiles");
 		Click("BuyM134Bullets");
 		Click("BuySimpleGunBullets");
-		Assert.Equal("5", Text("Missiles"));
-		Assert.Equal("15", Text("M134Bullets"));
-		Assert.Equal("25", Text("SimpleGunBullets"));
-		Assert.Equal("0", Text("Coins"));
+		Assert.Equal("5", Label("Missiles"));
+		Assert.Equal("15", Label("M134Bullets"));
+		Assert.Equal("25", Label("SimpleGunBullets"));
+		Assert.Equal("0", Label("Coins"));
 		Assert.Equal(0, Saved(CollectibleType.CoinBag));
 		Assert.Equal(5, Saved(CollectibleType.Missile));
 		Assert.Equal(15, Saved(CollectibleType.M134Bullet));
 		Assert.Equal(25, Saved(CollectibleType.SimpleGunBullet));
 		Click("BuyMissiles");
 		Assert.True(ShopOpen());
-		Assert.False(Shows("BuyMissiles"));
+		Assert.False(Shown("BuyMissiles"));
 	}
 
 	[Fact]
@@ -139,19 +125,19 @@ public class VehicleSelectionTests : GameTest {
 		Load(2);
 		Commands.Wait(1);
 		Click("BuyMissileLauncher");
-		Assert.Equal("0", Text("Coins"));
+		Assert.Equal("0", Label("Coins"));
 		Assert.Equal(new[] { "1000", "$1", "5000", "$3", "12000", "$7", "25000", "$15" },
-			Enumerable.Range(1, 4).SelectMany(i => new[] { Text("CoinBag" + i + "Coins"), Text("CoinBag" + i + "Price") }));
+			Enumerable.Range(1, 4).SelectMany(i => new[] { Label("CoinBag" + i + "Coins"), Label("CoinBag" + i + "Price") }));
 		Click("CoinBag1");
 		Assert.True(Logged("purchase of coinbag1 not paid"));
-		Assert.Equal("0", Text("Coins"));
+		Assert.Equal("0", Label("Coins"));
 		StoreEvents.OnCurrencyBalanceChanged(null, 0, 1000);
 		Commands.Wait(1);
-		Assert.Equal("1000", Text("Coins"));
+		Assert.Equal("1000", Label("Coins"));
 		Assert.Equal(1000, Saved(CollectibleType.CoinBag));
 		Click("CoinShopBack");
 		Assert.False(ShopOpen());
-		Assert.True(Shows("BuyMissileLauncher") && Shows("BuyBullets"));
+		Assert.True(Shown("BuyMissileLauncher") && Shown("BuyBullets"));
 	}
 
 	[Fact]
@@ -175,7 +161,7 @@ public class VehicleSelectionTests : GameTest {
 
 	[Fact]
 	public void CoinPriceEdges() {
-		Seed(1749);
+		SavePlayer(1749);
 		Load(2);
 		Commands.Wait(1);
 		Click("BuyBullets");
@@ -184,7 +170,7 @@ public class VehicleSelectionTests : GameTest {
 		Click("RightArrow");
 		Click("BuyCar");
 		Assert.True(ShopOpen());
-		Assert.Equal("1499", Text("Coins"));
+		Assert.Equal("1499", Label("Coins"));
 		Assert.False(Can("Go"));
 		Click("CoinShopBack");
 		StoreEvents.OnCurrencyBalanceChanged(null, 0, 1);
@@ -213,13 +199,13 @@ public class VehicleSelectionTests : GameTest {
 		data.SetGunPurchaseStatusList(guns);
 		DataManager.SetVehicleData(data);
 		DataManager.SaveVehicleData();
-		Seed(5000);
+		SavePlayer(5000);
 		Load(2);
 		Commands.Wait(1);
 		Assert.Equal("Camero", Shown());
 		Assert.Equal("Camero_Blue", Paint());
 		Assert.True(Can("Go"));
-		Assert.False(Shows("BuyM134"));
+		Assert.False(Shown("BuyM134"));
 		Assert.True(Can("BuyMissileLauncher"));
 		Assert.NotNull(Commands.Find<Transform>("M134Gun"));
 		Click("LeftArrow");

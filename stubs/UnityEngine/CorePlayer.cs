@@ -230,7 +230,6 @@ namespace UnityEngine {
 		}
 
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
 		public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }

@@ -14,8 +14,7 @@ namespace UnityEngine {
 			if (values == null || loadedFrom != path) {
 				loadedFrom = path;
 				values = new Dictionary<string, string>();
-				try { if (File.Exists(path)) values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) ?? values; }
-				catch (JsonException) { Debug.LogWarning("PlayerPrefs: unreadable " + path); }
+				if (File.Exists(path)) values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
 			}
 			return values;
 		}

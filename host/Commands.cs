@@ -82,7 +82,7 @@ public static class Commands {
 		if(!go.activeInHierarchy) return false;
 		// An arrow that its ButtonBlink fades out.
 		ButtonBlink blink = go.GetComponent<ButtonBlink>();
-		if(blink != null && !(bool)typeof(ButtonBlink).GetField("show", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(blink)) return false;
+		if(blink != null && !(bool)Field(blink, "show")) return false;
 		for(Transform t = go.transform; t != null; t = t.parent) {
 			Animator animator = t.GetComponent<Animator>();
 			if(animator != null && animator.GetCurrentAnimatorStateInfo(0).IsName("Closed")) return false;
@@ -122,6 +122,49 @@ public static class Commands {
 			}
 			if(toggle != null) screen.Append("  <").Append(go.name).Append("> ").Append(toggle.isOn ? "on" : "off").Append('\n');
 		}
+		World(screen);
+		foreach(GameObject go in EnginePlayer.sceneObjects) {
+			foreach(AudioSource source in go.GetComponentsInChildren<AudioSource>()) {
+				if(source.gameObject == go && source.enabled && source.isPlaying) screen.Append("  sound ").Append(go.name).Append(": ").Append(source.clip.name).Append(" volume ").Append(source.volume.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
+			}
+		}
 		return screen.ToString().TrimEnd('\n');
+	}
+
+	static object Field(object target, string name) {
+		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	static string Number(float value) {
+		return value.ToString("0.0", CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// What the main camera sees of the 3D world: each car (its paint and guns), civilian car, wreck, pick-up and road piece.
+	/// </summary>
+	static void World(StringBuilder screen) {
+		Camera camera = Camera.main;
+		if(camera == null) return;
+		Vector3 eye = camera.transform.position;
+		screen.Append("camera at x ").Append(Number(eye.x)).Append(", y ").Append(Number(eye.y)).Append(", z ").Append(Number(eye.z)).Append('\n');
+		Plane[] planes = GeometryUtility.CalculateFrustumPlanes(camera);
+		foreach(GameObject go in EnginePlayer.sceneObjects) {
+			Vehicle vehicle = go.GetComponent<Vehicle>();
+			string kind = vehicle != null ? "car" : go.GetComponent<CivilianVehicleController>() != null ? "civilian car" : go.GetComponent<Exploder>() != null ? "wreck"
+				: go.GetComponent<CollectibleController>() != null ? "pick-up" : go.GetComponent<Ground>() != null ? "road" : null;
+			Collider body = go.GetComponent<Collider>();
+			if(kind == null || !go.activeInHierarchy || !GeometryUtility.TestPlanesAABB(planes, body != null ? body.bounds : new Bounds(go.transform.position, Vector3.zero))) continue;
+			screen.Append("  ").Append(kind).Append(' ').Append(go.name).Append(" x ").Append(Number(go.transform.position.x)).Append(", z ").Append(Number(go.transform.position.z));
+			if(vehicle != null) {
+				Texture paint = ((Renderer)Field(vehicle, "vehicleBodyRenderer")).sharedMaterial.GetTexture("_MainTex");
+				screen.Append(", paint ").Append(paint != null ? paint.name : "none");
+				List<string> guns = new List<string>();
+				foreach(Transform part in go.transform) {
+					if(part.gameObject.activeSelf && (part.GetComponent<GunController>() != null || part.gameObject == (GameObject)Field(vehicle, "missileLauncher") || part.gameObject == (GameObject)Field(vehicle, "m134Gun"))) guns.Add(part.name);
+				}
+				screen.Append(", guns ").Append(guns.Count > 0 ? string.Join(", ", guns) : "none");
+			}
+			screen.Append('\n');
+		}
 	}
 }

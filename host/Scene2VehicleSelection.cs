@@ -33,14 +33,18 @@ public static class VehicleSelectionSetup {
 			body.sharedMaterial = new Material(Shader.Find("Standard"));
 			VehicleColors colors = car.AddComponent<VehicleColors>();
 			foreach(VehicleBodyColor color in Enum.GetValues(typeof(VehicleBodyColor))) {
-				if(color != VehicleBodyColor.None) Set(colors, color.ToString().ToLower() + "Tex", new Texture2D(1, 1) { name = name + "_" + color });
+				if(color != VehicleBodyColor.None) Set(colors, color.ToString().ToLower() + "Tex", new Texture { name = name + "_" + color });
 			}
 			vehicles.Add(Add<Vehicle>(car, "vehicleName", name, "missileLauncher", Obj("MissileLauncher", car.transform), "m134Gun", Obj("M134Gun", car.transform), "vehicleBodyRenderer", body, "vehicleColors", colors));
 		}
 
 		ColorChooser chooser = Ui("ColorChooser", canvas).AddComponent<ColorChooser>();
 		foreach(VehicleBodyColor color in Enum.GetValues(typeof(VehicleBodyColor))) {
-			if(color != VehicleBodyColor.None) Set(chooser, color.ToString().ToLower() + "Button", Button(color.ToString(), chooser.transform, Call(chooser, "On" + color + "Selected")));
+			if(color == VehicleBodyColor.None) continue;
+			Button button = Button(color.ToString(), chooser.transform, Call(chooser, "On" + color + "Selected"));
+			button.image.sprite = new Sprite { name = color.ToString() };
+			button.spriteState = new SpriteState { highlightedSprite = new Sprite { name = color + "Highlight" } };
+			Set(chooser, color.ToString().ToLower() + "Button", button);
 		}
 
 		VehicleSelectionButton arrows = Ui("VehicleSelectionButtons", canvas).AddComponent<VehicleSelectionButton>();
@@ -77,6 +81,10 @@ public static class VehicleSelectionSetup {
 		Button go = Button("Go", canvas, () => controller.OnGoButtonSelected());
 		Button("Back", canvas, () => controller.OnBackButtonSelected());
 
+		GameObject camera = Obj("MainCamera", null, new Vector3(0f, 3f, -8f), Vector3.one);
+		camera.tag = "MainCamera";
+		camera.transform.rotation = Quaternion.Euler(15f, 0f, 0f);
+		camera.AddComponent<Camera>();
 		GameObject turntable = Obj("VehicleSelectionController");
 		foreach(Vehicle vehicle in vehicles) vehicle.transform.SetParent(turntable.transform, false);
 		controller = Add<VehicleSelectionController>(turntable, "levelLoader", levelLoader, "vehiclesList", vehicles,

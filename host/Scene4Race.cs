@@ -111,15 +111,17 @@ public static class RaceSetup {
 			Part("RearLeftWheel", car, new Vector3(-1f, 0.4f, -1.4f)), Part("RearRightWheel", car, new Vector3(1f, 0.4f, -1.4f)) };
 	}
 
-	static BoxCollider CarCollider(GameObject car, bool isTrigger = false) {
-		BoxCollider box = SceneKit.Box(car, new Vector3(2f, 1.5f, 4f), isTrigger);
-		box.center = new Vector3(0f, 1f, 0f);
+	// Its bottom on the car's origin: a car placed on the road rests on the road's collider.
+	static BoxCollider CarCollider(GameObject car) {
+		BoxCollider box = SceneKit.Box(car, new Vector3(2f, 1.5f, 4f));
+		box.center = new Vector3(0f, 0.75f, 0f);
 		return box;
 	}
 
 	static GameObject Civilian(string name) {
 		GameObject wreck = GameObject.CreatePrefab(name + "Wreck");
 		wreck.AddComponent<Rigidbody>().mass = 1000f; // a car's mass: the blast pushes it a few units a second
+		CarCollider(wreck);
 		Body(wreck.transform, "Transparent/VertexLit with Z");
 		wreck.AddComponent<Exploder>();
 

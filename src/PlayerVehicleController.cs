@@ -652,8 +652,10 @@ public class PlayerVehicleController : MonoBehaviour
 
     void OnTriggerEnter(Collider collider)
     {
-        if (collider.gameObject.tag == CollectibleController.TAG)
+        // The body and the front-hit trigger can both touch a collectible in one step: it is taken once.
+        if (collider.enabled && collider.gameObject.tag == CollectibleController.TAG)
         {
+            collider.enabled = false;
             CollectibleController collectible = collider.gameObject.GetComponent<CollectibleController>();
             CollectibleType collectibleType = collectible.GetCollectibleType();
 

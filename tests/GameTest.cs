@@ -55,6 +55,7 @@ public abstract class GameTest : IDisposable {
 
 	public void Dispose() {
 		Debug.onLog -= listener;
+		Directory.Delete(Application.persistentDataPath, true);
 		Assert.True(EnginePlayer.exceptionCount == 0, string.Join("\n", log.FindAll(line => line.Contains("Exception"))));
 	}
 }

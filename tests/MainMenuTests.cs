@@ -17,7 +17,6 @@ public class MainMenuTests : GameTest {
 		string old = Environment.GetEnvironmentVariable("OFFERS_URL");
 		Environment.SetEnvironmentVariable("OFFERS_URL", url);
 		try { Start(); } finally { Environment.SetEnvironmentVariable("OFFERS_URL", old); }
-		for(int i = 0; i < 300 && !Logged("Loaded following JSON") && !Logged("Unable to fetch"); i++) { System.Threading.Thread.Sleep(10); Commands.Wait(0.05f); }
 	}
 
 	string OffersFile(string json) {
@@ -121,7 +120,7 @@ public class MainMenuTests : GameTest {
 
 	[Fact]
 	public void OffersListThatCannotBeFetchedIsLogged() {
-		LoadWithOffers("http://127.0.0.1:1/offers.json");
+		LoadWithOffers(new Uri(Path.Combine(Application.persistentDataPath, "missing.json")).AbsoluteUri);
 		Assert.True(Logged("Unable to fetch offers list! ERROR:"));
 		Assert.False(Logged("App Name:"));
 	}

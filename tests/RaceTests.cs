@@ -42,9 +42,9 @@ public class RaceTests : GameTest {
 		Commands.Wait(0.2f);
 	}
 
-	// As the spawner does: a copy of the ground controller's prefab.
+	// As the spawner does: a copy of the ground controller's prefab, where the car's body and its front-hit trigger both touch it.
 	static void Place(CollectibleType type) {
-		Object.Instantiate(Grounds.GetCollectiblesList().First(c => c.GetComponent<CollectibleController>().GetCollectibleType() == type), Player.transform.position, Quaternion.identity);
+		Object.Instantiate(Grounds.GetCollectiblesList().First(c => c.GetComponent<CollectibleController>().GetCollectibleType() == type), Player.transform.position + new Vector3(0f, 0f, 2f), Quaternion.identity);
 	}
 
 	static GameObject PlaceCar(float ahead) {
@@ -129,16 +129,19 @@ public class RaceTests : GameTest {
 	}
 
 	[Fact]
-	public void PassedGroundMovesAheadWithCarsAndPickUpsWithinLimits() {
+	public void PassedGroundMovesAheadWithCarsAndPickUpsWithinLimitsAndPassedCarsGo() {
 		Seed();
 		Race();
-		Transform first = Named("CityGround0").transform, last = Named("CityGround3").transform;
-		Commands.Wait(1);
-		Assert.Equal(last.position.z + 50f, first.position.z, 3);
+		GameObject passing = PlaceCar(0f);
+		passing.transform.position += new Vector3(8f, 0f, 0f);
+		Transform previous = Named("CityGround3").transform;
 		List<string> spawned = new();
-		foreach(Transform ground in first.parent) {
+		foreach(Transform ground in previous.parent) {
 			float z = ground.position.z;
 			for(int i = 0; i < 240 && ground.position.z <= z; i++) Commands.Wait(1 / 40f);
+			// Nearest first, each placed behind the last.
+			Assert.Equal(previous.position.z + 50f, ground.position.z, 3);
+			previous = ground;
 			List<string> names = ground.Cast<Transform>().Select(c => c.name).Where(n => n.EndsWith("(Clone)")).ToList();
 			Assert.True(names.Count(n => n.StartsWith("Civilian")) <= 2 && names.Count(n => !n.StartsWith("Civilian")) <= 2);
 			Assert.Equal(names.Count, names.Distinct().Count());
@@ -146,6 +149,7 @@ public class RaceTests : GameTest {
 		}
 		Assert.Contains(spawned, n => n.StartsWith("Civilian"));
 		Assert.Contains(spawned, n => n.StartsWith("Fuel") || n.StartsWith("CoinBag") || n.StartsWith("SimpleGun"));
+		Assert.True(!passing);
 	}
 
 	[Fact]
@@ -180,6 +184,7 @@ public class RaceTests : GameTest {
 		Assert.True(Camera.main.transform.position.x != view.x || Camera.main.transform.position.y != view.y);
 		GameObject wreck = Named("CivilianCar1Wreck(Clone)");
 		Commands.Wait(1 / 40f);
+		Assert.True(Logged("PlayClipAtPoint SFX/VehicleBlast"));
 		Assert.NotEqual(Vector3.zero, wreck.GetComponent<Rigidbody>().velocity);
 		Assert.InRange(Count("M134Count"), 1, 9);
 		Commands.Wait(1.5f);
@@ -215,12 +220,17 @@ public class RaceTests : GameTest {
 
 	[Fact]
 	public void MusicFollowsOptionAndStateAndSoundOptionSilencesTheCar() {
-		Seed(sound: false);
+		Seed(sound: false, simple: 50);
 		Race();
 		Commands.Wait(3);
 		AudioSource music = Named("GameController").GetComponent<AudioSource>();
 		Assert.InRange(music.volume, 0.19f, 0.21f);
 		Assert.Equal(new float[7], Player.GetComponentsInChildren<AudioSource>(true).Select(s => s.volume));
+		GameObject car = PlaceCar(40);
+		Commands.Press("Fire", true);
+		for(int i = 0; i < 80 && car; i++) Commands.Wait(1 / 40f);
+		Commands.Wait(0.1f);
+		Assert.True(!car && Named("CivilianCar1Wreck(Clone)") && !Logged("PlayClipAtPoint"));
 		Commands.Press("Pause", true);
 		Commands.Wait(1);
 		Assert.Equal(0f, music.volume);
@@ -277,25 +287,5 @@ public class RaceTests : GameTest {
 		Commands.Wait(3);
 		Assert.Equal(bullets, Count("SimpleGunCount"));
 		Assert.True(X > -10, "still steering: " + X);
-	}
-
-	[Fact]
-	public void GroundsAreRecycledNearestFirstEachBehindTheLast() {
-		Seed();
-		Race();
-		Transform[] grounds = Enumerable.Range(0, 4).Select(i => Named("CityGround" + i).transform).ToArray();
-		float[] z = grounds.Select(g => g.position.z).ToArray();
-		List<int> order = new();
-		for(int frame = 0; frame < 400 && order.Count < 6; frame++) {
-			Commands.Wait(1 / 40f);
-			for(int i = 0; i < 4; i++) {
-				if(grounds[i].position.z > z[i] + 1) {
-					order.Add(i);
-					Assert.Equal(grounds.Where(g => g != grounds[i]).Max(g => g.position.z) + 50f, grounds[i].position.z, 3);
-				}
-				z[i] = grounds[i].position.z;
-			}
-		}
-		Assert.Equal(new[] { 0, 1, 2, 3, 0, 1 }, order);
 	}
 }

@@ -53,6 +53,7 @@ public class VehicleSelectionTests : GameTest {
 		Commands.Wait(1);
 		Click("Red");
 		Assert.Equal("VolksWagen_Red", Paint());
+		Assert.Contains("[Red] {RedHighlight}", Commands.Show());
 		Click("Back", 2);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(VehicleBodyColor.Red, SavedCars().GetPlayerVehicleColors()[VehicleName.VolksWagen]);

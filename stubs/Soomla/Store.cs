@@ -10,13 +10,9 @@ namespace Soomla.Store {
 	}
 
 	public abstract class VirtualItem {
-		public string Name;
-		public string Description;
 		public string ItemId;
 
 		protected VirtualItem(string name, string description, string itemId) {
-			Name = name;
-			Description = description;
 			ItemId = itemId;
 		}
 	}
@@ -41,24 +37,18 @@ namespace Soomla.Store {
 
 	public class MarketItem {
 		public string ProductId;
-		public double Price;
 		public string MarketPriceAndCurrency;
 
 		public MarketItem(string productId, double price) {
 			ProductId = productId;
-			Price = price;
 			MarketPriceAndCurrency = "$" + price;
 		}
 	}
 
 	public class VirtualCurrencyPack : VirtualItem {
-		public int CurrencyAmount;
-		public string CurrencyItemId;
 		public PurchaseWithMarket PurchaseType;
 
 		public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseWithMarket purchaseType) : base(name, description, itemId) {
-			CurrencyAmount = currencyAmount;
-			CurrencyItemId = currencyItemId;
 			PurchaseType = purchaseType;
 		}
 	}

@@ -53,8 +53,6 @@ namespace UnityEngine {
 	}
 
 	public class Animation : Behaviour {
-		string playing;
-
-		public bool Play(string animation) { playing = animation; return true; }
+		public bool Play(string animation) { return true; }
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the game engine (UnityEngine): AudioClip, AudioSource (state only, no sound).
 namespace UnityEngine {
+	// A placeholder clip: one second of silence.
 	public class AudioClip : Object {
-		public float length { get { return 0f; } }
+		public float length { get { return 1f; } }
 	}
 
 	public class AudioSource : Behaviour {
@@ -19,13 +20,15 @@ namespace UnityEngine {
 		public void Pause() { playing = false; }
 		public void Stop() { playing = false; playTime = 0f; }
 
-		// A clip that does not loop ends after its length (placeholder clips are empty).
+		// A clip that does not loop ends after its length.
 		internal override void EngineFrame() {
 			if (!playing || loop) return;
 			playTime += Time.deltaTime;
 			if (clipField == null || playTime >= clipField.length) playing = false;
 		}
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) {}
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) {
+			Debug.Log("PlayClipAtPoint " + clip.name);
+		}
 	}
 }

@@ -43,7 +43,7 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public float mass = 1f;
-		public bool isKinematic;
+		public bool useGravity = true;
 		public RigidbodyConstraints constraints;
 		public RigidbodyInterpolation interpolation;
 		public CollisionDetectionMode collisionDetectionMode;
@@ -59,7 +59,7 @@ namespace UnityEngine {
 		}
 
 		internal void Integrate(float dt) {
-			if (isKinematic || velocity == Vector3.zero) return;
+			if (velocity == Vector3.zero) return;
 			Vector3 v = velocity;
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
@@ -69,7 +69,7 @@ namespace UnityEngine {
 	}
 
 	public struct ContactPoint {
-		public Vector3 point, normal;
+		public Vector3 point;
 	}
 
 	public class Collision {
@@ -97,8 +97,9 @@ namespace UnityEngine {
 
 		// One step: moves bodies, then sends enter/stay/exit for colliders whose bounds overlap.
 		internal static void Step(float dt) {
+			var bodies = new List<Rigidbody>();
 			foreach (Component c in EnginePlayer.components.ToArray()) {
-				if (c is Rigidbody r && !r.destroyed && r.gameObject.activeInHierarchy && !r.gameObject.isPrefab) r.Integrate(dt);
+				if (c is Rigidbody r && !r.destroyed && r.gameObject.activeInHierarchy && !r.gameObject.isPrefab) { r.Integrate(dt); bodies.Add(r); }
 			}
 			var live = new List<Collider>();
 			var rbs = new List<Rigidbody>();
@@ -122,6 +123,18 @@ namespace UnityEngine {
 			}
 			contacts.Clear();
 			contacts.UnionWith(now);
+			// Gravity: a body falls until one of its colliders touches, from above, a solid collider that stands (has no Rigidbody).
+			var resting = new HashSet<Rigidbody>();
+			foreach (var (a, b) in now) {
+				if (a.isTrigger || b.isTrigger) continue;
+				if (b.attachedRigidbody == null && a.bounds.min.y >= b.bounds.center.y) resting.Add(a.attachedRigidbody);
+				if (a.attachedRigidbody == null && b.bounds.min.y >= a.bounds.center.y) resting.Add(b.attachedRigidbody);
+			}
+			foreach (Rigidbody r in bodies) {
+				if (!r.useGravity) continue;
+				if (!resting.Contains(r)) r.velocity.y -= 9.81f * dt;
+				else if (r.velocity.y < 0) r.velocity.y = 0;
+			}
 			foreach (var (a, b, kind) in events) {
 				if (a.isTrigger || b.isTrigger) {
 					Send(a, "OnTrigger" + kind, b);
@@ -129,14 +142,14 @@ namespace UnityEngine {
 				} else {
 					Bounds ba = a.bounds, bb = b.bounds;
 					Vector3 point = (Vector3.Max(ba.min, bb.min) + Vector3.Min(ba.max, bb.max)) * 0.5f;
-					Send(a, "OnCollision" + kind, Hit(b, point, ba.center - bb.center));
-					Send(b, "OnCollision" + kind, Hit(a, point, bb.center - ba.center));
+					Send(a, "OnCollision" + kind, Hit(b, point));
+					Send(b, "OnCollision" + kind, Hit(a, point));
 				}
 			}
 		}
 
-		static Collision Hit(Collider other, Vector3 point, Vector3 normal) {
-			return new Collision { collider = other, contacts = new[] { new ContactPoint { point = point, normal = normal.normalized } } };
+		static Collision Hit(Collider other, Vector3 point) {
+			return new Collision { collider = other, contacts = new[] { new ContactPoint { point = point } } };
 		}
 
 		static void Send(Collider to, string message, object arg) {

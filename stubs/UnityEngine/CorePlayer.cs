@@ -108,7 +108,7 @@ namespace UnityEngine {
 		internal static void Step(Coroutine c) {
 			if (c.steppedFrame == Time.frameCount) return;
 			object cur = c.routine.Current;
-			if (c.steppedFrame >= 0 && (cur is WWW w && !w.isDone || cur is Coroutine inner && !inner.done)) return;
+			if (c.steppedFrame >= 0 && cur is Coroutine inner && !inner.done) return;
 			c.steppedFrame = Time.frameCount;
 			try {
 				if (!c.routine.MoveNext()) { c.done = true; return; }
@@ -194,7 +194,7 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		Return, Escape, Space, LeftArrow, RightArrow, UpArrow, DownArrow
+		Escape, Space, LeftArrow, RightArrow
 	}
 
 	public static class Input {

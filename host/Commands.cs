@@ -123,10 +123,8 @@ public static class Commands {
 			if(toggle != null) screen.Append("  <").Append(go.name).Append("> ").Append(toggle.isOn ? "on" : "off").Append('\n');
 		}
 		World(screen);
-		foreach(GameObject go in EnginePlayer.sceneObjects) {
-			foreach(AudioSource source in go.GetComponentsInChildren<AudioSource>()) {
-				if(source.gameObject == go && source.enabled && source.isPlaying) screen.Append("  sound ").Append(go.name).Append(": ").Append(source.clip.name).Append(" volume ").Append(source.volume.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
-			}
+		foreach(AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>()) {
+			if(source.enabled && source.isPlaying) screen.Append("  sound ").Append(source.gameObject.name).Append(": ").Append(source.clip.name).Append(" volume ").Append(source.volume.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
 		}
 		return screen.ToString().TrimEnd('\n');
 	}
@@ -159,8 +157,9 @@ public static class Commands {
 				Texture paint = ((Renderer)Field(vehicle, "vehicleBodyRenderer")).sharedMaterial.GetTexture("_MainTex");
 				screen.Append(", paint ").Append(paint != null ? paint.name : "none");
 				List<string> guns = new List<string>();
+				GameObject launcher = (GameObject)Field(vehicle, "missileLauncher"), m134 = (GameObject)Field(vehicle, "m134Gun");
 				foreach(Transform part in go.transform) {
-					if(part.gameObject.activeSelf && (part.GetComponent<GunController>() != null || part.gameObject == (GameObject)Field(vehicle, "missileLauncher") || part.gameObject == (GameObject)Field(vehicle, "m134Gun"))) guns.Add(part.name);
+					if(part.gameObject.activeSelf && (part.GetComponent<GunController>() != null || part.gameObject == launcher || part.gameObject == m134)) guns.Add(part.name);
 				}
 				screen.Append(", guns ").Append(guns.Count > 0 ? string.Join(", ", guns) : "none");
 			}

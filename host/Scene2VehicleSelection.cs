@@ -81,10 +81,7 @@ public static class VehicleSelectionSetup {
 		Button go = Button("Go", canvas, () => controller.OnGoButtonSelected());
 		Button("Back", canvas, () => controller.OnBackButtonSelected());
 
-		GameObject camera = Obj("MainCamera", null, new Vector3(0f, 3f, -8f), Vector3.one);
-		camera.tag = "MainCamera";
-		camera.transform.rotation = Quaternion.Euler(15f, 0f, 0f);
-		camera.AddComponent<Camera>();
+		MainCamera(new Vector3(0f, 3f, -8f), 15f);
 		GameObject turntable = Obj("VehicleSelectionController");
 		foreach(Vehicle vehicle in vehicles) vehicle.transform.SetParent(turntable.transform, false);
 		controller = Add<VehicleSelectionController>(turntable, "levelLoader", levelLoader, "vehiclesList", vehicles,

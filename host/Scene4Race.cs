@@ -17,11 +17,7 @@ public static class RaceSetup {
 		gameObject.AddComponent<GoogleMobileAdsDemoScript>();
 		GameController gameController = gameObject.AddComponent<GameController>();
 
-		GameObject cameraObject = SceneKit.Obj("MainCamera", null, new Vector3(0f, 6f, -12f), Vector3.one);
-		cameraObject.tag = "MainCamera";
-		cameraObject.transform.rotation = Quaternion.Euler(10f, 0f, 0f);
-		cameraObject.AddComponent<Camera>();
-		cameraObject.AddComponent<CameraController>();
+		SceneKit.MainCamera(new Vector3(0f, 6f, -12f), 10f).AddComponent<CameraController>();
 
 		GameObject groundObject = SceneKit.Obj("GroundController");
 		GameObject[] scenes = new GameObject[3];

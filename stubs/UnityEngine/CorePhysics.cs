@@ -109,6 +109,8 @@ namespace UnityEngine {
 			}
 			var now = new HashSet<(Collider, Collider)>();
 			var events = new List<(Collider, Collider, string)>();
+			// Gravity: a body falls until one of its colliders touches, from above, a solid collider that stands (has no Rigidbody).
+			var resting = new HashSet<Rigidbody>();
 			for (int i = 0; i < live.Count; i++) {
 				for (int j = i + 1; j < live.Count; j++) {
 					if (ReferenceEquals(rbs[i], rbs[j])) continue;
@@ -116,6 +118,9 @@ namespace UnityEngine {
 					var pair = (live[i], live[j]);
 					now.Add(pair);
 					events.Add((live[i], live[j], contacts.Contains(pair) ? "Stay" : "Enter"));
+					if (live[i].isTrigger || live[j].isTrigger) continue;
+					if (rbs[j] == null && bounds[i].min.y >= bounds[j].center.y) resting.Add(rbs[i]);
+					if (rbs[i] == null && bounds[j].min.y >= bounds[i].center.y) resting.Add(rbs[j]);
 				}
 			}
 			foreach (var pair in contacts) {
@@ -123,13 +128,6 @@ namespace UnityEngine {
 			}
 			contacts.Clear();
 			contacts.UnionWith(now);
-			// Gravity: a body falls until one of its colliders touches, from above, a solid collider that stands (has no Rigidbody).
-			var resting = new HashSet<Rigidbody>();
-			foreach (var (a, b) in now) {
-				if (a.isTrigger || b.isTrigger) continue;
-				if (b.attachedRigidbody == null && a.bounds.min.y >= b.bounds.center.y) resting.Add(a.attachedRigidbody);
-				if (a.attachedRigidbody == null && b.bounds.min.y >= a.bounds.center.y) resting.Add(b.attachedRigidbody);
-			}
 			foreach (Rigidbody r in bodies) {
 				if (!r.useGravity) continue;
 				if (!resting.Contains(r)) r.velocity.y -= 9.81f * dt;

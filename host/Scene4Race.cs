@@ -68,13 +68,13 @@ public static class RaceSetup {
 			BoxCollider road = SceneKit.Box(ground, new Vector3(2f * FenceX, 1f, GroundLength));
 			road.center = new Vector3(0f, -0.5f, 0f);
 			SceneKit.Add<Ground>(ground, "roadCollider", road,
-				"vehicleSpawnPositionList", SpawnPoints("VehicleSpawns", ground.transform, 15f), "vehicleSPCount", 3, "vehicleSCount", 2,
+				"vehicleSpawnPositionList", SpawnPoints("VehicleSpawns", ground.transform, -20f), "vehicleSPCount", 3, "vehicleSCount", 2,
 				"collectibleSpawnPositionList", SpawnPoints("CollectibleSpawns", ground.transform, -10f), "collectibleSPCount", 3, "collectibleSCount", 2);
 		}
 		return scene;
 	}
 
-	// Spawn1..Spawn3, one a lane, staggered along the piece.
+	// Spawn1..Spawn3, one a lane, staggered along the piece; cars start in its rear part, with road ahead until the next piece.
 	static Transform SpawnPoints(string name, Transform ground, float z) {
 		Transform list = SceneKit.Obj(name, ground).transform;
 		for(int i = 0; i < lanes.Length; i++) SceneKit.Obj("Spawn" + (i + 1), list, new Vector3(lanes[i], 0f, z + i * 5f), Vector3.one);

@@ -138,7 +138,11 @@ public class RaceTests : GameTest {
 		List<string> spawned = new();
 		foreach(Transform ground in previous.parent) {
 			float z = ground.position.z;
-			for(int i = 0; i < 240 && ground.position.z <= z; i++) Commands.Wait(1 / 40f);
+			for(int i = 0; i < 240 && ground.position.z <= z; i++) {
+				Commands.Wait(1 / 40f);
+				// A spawned car stays on the road until it has passed the player.
+				Assert.DoesNotContain(EnginePlayer.sceneObjects, c => c.tag == CivilianVehicleController.TAG && c.transform.position.y < -1f && c.transform.position.z > Player.transform.position.z);
+			}
 			// Nearest first, each placed behind the last.
 			Assert.Equal(previous.position.z + 50f, ground.position.z, 3);
 			previous = ground;

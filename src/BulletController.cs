@@ -21,7 +21,7 @@ public class BulletController : MonoBehaviour {
 		if((startPos - transform.position).sqrMagnitude >= distanceSqr){
 			Destroy(transform.gameObject);
 		}
-		transform.Translate(transform.forward * Time.deltaTime * bulletSpeed);
+		transform.Translate(Vector3.forward * Time.deltaTime * bulletSpeed);
 	}
 
 	public float GetHitPoint(){

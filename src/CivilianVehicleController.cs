@@ -49,7 +49,7 @@ public class CivilianVehicleController : MonoBehaviour, Spawnable {
       return;
     }
     // Moves a fixed step per physics tick, not scaled by time.
-    transform.Translate(transform.forward * speed);
+    transform.Translate(Vector3.forward * speed);
 		UpdateWheels();
 		if(ghostVehicleActive){
 			ghostVehicleSeconds+=Time.deltaTime;
@@ -127,6 +127,8 @@ public class CivilianVehicleController : MonoBehaviour, Spawnable {
 					// Freezing the doomed body stops it from moving during the rest of this frame.
 					rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 					Camera.main.GetComponent<CameraController>().ShakeCamera(0.2f);
+					// Another bullet in this step makes no second wreck.
+					wreckedVehicle = null;
 				}
 
 			}

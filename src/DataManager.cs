@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 public static class DataManager
 {
@@ -56,7 +58,7 @@ public static class DataManager
 		BinaryFormatter bf = new BinaryFormatter();
 
 		File.Delete(Application.persistentDataPath + "/" + playerDataStr);
-		FileStream file = File.Create (Application.persistentDataPath + "/" + playerDataStr); 
+		using FileStream file = File.Create (Application.persistentDataPath + "/" + playerDataStr); 
 		bf.Serialize(file, playerData);
 		file.Close();
 	}
@@ -82,7 +84,7 @@ public static class DataManager
 		BinaryFormatter bf = new BinaryFormatter();
 
 		File.Delete(Application.persistentDataPath + "/" + vehicleDataStr);
-		FileStream file = File.Create (Application.persistentDataPath + "/" + vehicleDataStr); 
+		using FileStream file = File.Create (Application.persistentDataPath + "/" + vehicleDataStr); 
 		bf.Serialize(file, vehicleData);
 		file.Close();
 	}
@@ -108,7 +110,7 @@ public static class DataManager
 		BinaryFormatter bf = new BinaryFormatter();
 
 		File.Delete(Application.persistentDataPath + "/" + optionsDataStr);
-		FileStream file = File.Create (Application.persistentDataPath + "/" + optionsDataStr); 
+		using FileStream file = File.Create (Application.persistentDataPath + "/" + optionsDataStr); 
 		bf.Serialize(file, optionsData);
 		file.Close();
 	}
@@ -131,7 +133,7 @@ public static class DataManager
 		BinaryFormatter bf = new BinaryFormatter();
 
 		File.Delete(Application.persistentDataPath + "/" + sceneDataStr);
-		FileStream file = File.Create (Application.persistentDataPath + "/" + sceneDataStr); 
+		using FileStream file = File.Create (Application.persistentDataPath + "/" + sceneDataStr); 
 		bf.Serialize(file, sceneData);
 		file.Close();
 	}
@@ -151,8 +153,9 @@ public static class DataManager
 		{
 			Debug.Log("Loading "+ playerDataStr+ " from " + Application.persistentDataPath);
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveBinder();
 			
-			FileStream file = File.Open(Application.persistentDataPath + "/" + playerDataStr, FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/" + playerDataStr, FileMode.Open);
 			playerData  = (PlayerData)bf.Deserialize(file);
 			file.Close();
 			
@@ -177,8 +180,9 @@ public static class DataManager
 		{
 			Debug.Log("Loading "+ vehicleDataStr+ " from " + Application.persistentDataPath);
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveBinder();
 			
-			FileStream file = File.Open(Application.persistentDataPath + "/" + vehicleDataStr, FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/" + vehicleDataStr, FileMode.Open);
 			vehicleData  = (VehicleData)bf.Deserialize(file);
 			file.Close();
 			
@@ -203,8 +207,9 @@ public static class DataManager
 		{
 			Debug.Log("Loading "+ optionsDataStr+ " from " + Application.persistentDataPath);
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveBinder();
 			
-			FileStream file = File.Open(Application.persistentDataPath + "/" + optionsDataStr, FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/" + optionsDataStr, FileMode.Open);
 			optionsData  = (OptionsData)bf.Deserialize(file);
 			file.Close();
 			
@@ -226,8 +231,9 @@ public static class DataManager
 		{
 			Debug.Log("Loading "+ sceneDataStr+ " from " + Application.persistentDataPath);
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveBinder();
 			
-			FileStream file = File.Open(Application.persistentDataPath + "/" + sceneDataStr, FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/" + sceneDataStr, FileMode.Open);
 			sceneData  = (SceneData)bf.Deserialize(file);
 			file.Close();
 			
@@ -257,4 +263,20 @@ public static class DataManager
 		return sceneData;
 	}
 
+	/// <summary>
+	/// A save may hold only the game's own types and lists of them.
+	/// </summary>
+	class SaveBinder : SerializationBinder
+	{
+		public override System.Type BindToType(string assemblyName, string typeName)
+		{
+			System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+			System.Type saved = type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : type;
+			if (saved == null || saved.Assembly != typeof(DataManager).Assembly)
+			{
+				throw new SerializationException("Unexpected type in save: " + typeName);
+			}
+			return type;
+		}
+	}
 }

@@ -90,7 +90,7 @@ public class PlayerVehicleController : MonoBehaviour
     [SerializeField] GameObject scratchFireRight;
 
     [SerializeField] List<GameObject> gunList;
-    private GunController[] gunControllers;
+    private GunController[] gunControllers = new GunController[0];
 
     private float pastInputValue;
     private float smoothValue;
@@ -442,6 +442,7 @@ public class PlayerVehicleController : MonoBehaviour
                     upTiltAngle = 0;
                     downTiltAngle = 0;
                     gearShifting = false;
+                    tempVector.Set(0, 0, pastSmoothValue * bodyTiltAngle);
                 }
             }
             else
@@ -637,14 +638,12 @@ public class PlayerVehicleController : MonoBehaviour
             collided = false;
         }
 
-        // scratchFireLeft and scratchFireRight are dereferenced here without the null checks used
-        // in OnCollisionStay.
-        if(scratchFireLeft.activeSelf)
+        if(scratchFireLeft && scratchFireLeft.activeSelf)
         {
             scratchFireLeft.SetActive(false);
         }
 
-        if(scratchFireRight.activeSelf)
+        if(scratchFireRight && scratchFireRight.activeSelf)
         {
             scratchFireRight.SetActive(false);
         }

@@ -53,7 +53,7 @@ public class Spawner {
 			if (!spawnPositionList.Contains(spawnPos)) {
 				spawnPositionList.Add(spawnPos);
 				return spawnPos;
-			} else if (spawnPositionList.Count >= maxSpawnCount){
+			} else if (spawnPositionList.Count >= maxSpawnCount - 1){
 				return Vector3.zero;
 			}
 		}

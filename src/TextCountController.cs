@@ -36,10 +36,10 @@ public class TextCountController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns activeSelf, so the result is true while the object is active.
+	/// True while the object is inactive.
 	/// </summary>
 	public bool IsDisabled() {
-		return gameObject.activeSelf;
+		return !gameObject.activeSelf;
 	}
 
 	public int GetCount() {

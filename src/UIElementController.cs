@@ -99,10 +99,10 @@ public class UIElementController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns button.interactable, so the result is true while the button can be pressed.
+	/// True while the button can't be pressed.
 	/// </summary>
 	public bool IsDisabled() {
-		return button.interactable;
+		return !button.interactable;
 	}
 
 	public int GetCount() {

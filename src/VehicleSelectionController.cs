@@ -379,9 +379,7 @@ public class VehicleSelectionController : MonoBehaviour
 		// frame rate.
 		transform.Rotate(new Vector3(0, rotationSpeed, 0));
 
-        // GetKey is true on every frame the key is held, so this can fire on several frames until
-        // the scene changes.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             OnBackButtonSelected();
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -40,6 +41,16 @@ public class RaceTests : GameTest {
 		Random.InitState(seed);
 		Load(4);
 		Commands.Wait(0.2f);
+	}
+
+	// The race as a set-up whose player cars hold these serialized values: name, value ...
+	void RaceWithCars(params object[] fields) {
+		Application.RegisterLevel((int)Level.MainScene, () => {
+			RaceSetup.Build();
+			foreach(GameObject car in Object.FindObjectsOfType<GameController>()[0].playerVehicles)
+				for(int i = 0; i < fields.Length; i += 2) SceneKit.Set(car.GetComponent<PlayerVehicleController>(), (string)fields[i], fields[i + 1]);
+		});
+		Race();
 	}
 
 	// As the spawner does: a copy of the ground controller's prefab, where the car's body and its front-hit trigger both touch it.
@@ -101,6 +112,9 @@ public class RaceTests : GameTest {
 		Commands.Press("RightArrow", true);
 		Commands.Wait(0.5f);
 		Assert.True(X > x + 2);
+		// A car without spark objects leaves the road pieces it drove on.
+		RaceWithCars("scratchFireLeft", null, "scratchFireRight", null);
+		Commands.Wait(2);
 	}
 
 	[Fact]
@@ -154,6 +168,11 @@ public class RaceTests : GameTest {
 		Assert.Contains(spawned, n => n.StartsWith("Civilian"));
 		Assert.Contains(spawned, n => n.StartsWith("Fuel") || n.StartsWith("CoinBag") || n.StartsWith("SimpleGun"));
 		Assert.True(!passing);
+		// A piece that allows more cars than it has spawn points uses each point once.
+		SceneKit.Set(previous.GetComponent<Ground>(), "vehicleSCount", 5);
+		Thread spawning = new Thread(() => new Spawner(Grounds.vehiclesList, SpawnType.Vehicle).SpawnObjects(previous.gameObject)) { IsBackground = true };
+		spawning.Start();
+		Assert.True(spawning.Join(5000), "spawning hangs");
 	}
 
 	[Fact]
@@ -172,6 +191,12 @@ public class RaceTests : GameTest {
 		Assert.Equal(100 % 12, Count("CurrentScore") % 12);
 		Assert.Equal(1000000, Count("HighScore"));
 		Assert.Null(Commands.Find<Text>("NewHighScoreText"));
+		// A car with no guns takes a pick-up.
+		RaceWithCars("gunList", new List<GameObject>());
+		int coins = Count("Coins");
+		Place(CollectibleType.CoinBag);
+		Commands.Wait(0.5f);
+		Assert.Equal(coins + 10, Count("Coins"));
 	}
 
 	[Fact]
@@ -191,6 +216,12 @@ public class RaceTests : GameTest {
 		Assert.True(Logged("PlayClipAtPoint SFX/VehicleBlast"));
 		Assert.NotEqual(Vector3.zero, wreck.GetComponent<Rigidbody>().velocity);
 		Assert.InRange(Count("M134Count"), 1, 9);
+		// A turned bullet flies along its own forward.
+		Transform bullet = EnginePlayer.sceneObjects.Last(g => g.name == "ShelbyM134Bullet(Clone)").transform;
+		bullet.rotation = Quaternion.Euler(0f, 90f, 0f);
+		float bulletX = bullet.position.x;
+		Commands.Wait(1 / 40f);
+		Assert.True(bullet.position.x > bulletX + 1);
 		Commands.Wait(1.5f);
 		Commands.Press("Fire", false);
 		Assert.Equal(0, Count("M134Count"));

@@ -1,4 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
 using Xunit;
 
 public class SavedDataTests : GameTest {
@@ -41,5 +45,10 @@ public class SavedDataTests : GameTest {
 		Assert.Equal(GraphicsControlOptions.High, DataManager.GetOptionsData().GetGraphicsControlOption());
 		Assert.Equal(SceneItems.City, DataManager.GetSceneData().GetSelectedScene());
 		Assert.True(DataManager.GetSceneData().GetSceneDetails()[SceneItems.City]);
+
+		// A save that holds another type is refused.
+		using(FileStream file = File.Create(Application.persistentDataPath + "/" + DataManager.playerDataStr))
+			new BinaryFormatter().Serialize(file, new List<string> { "other" });
+		Assert.Throws<SerializationException>(() => DataManager.LoadPlayerData());
 	}
 }

@@ -168,7 +168,7 @@ public class RaceTests : GameTest {
 		Assert.Contains(spawned, n => n.StartsWith("Civilian"));
 		Assert.Contains(spawned, n => n.StartsWith("Fuel") || n.StartsWith("CoinBag") || n.StartsWith("SimpleGun"));
 		Assert.True(!passing);
-		// A piece that allows more cars than it has spawn points uses each point once.
+		// A piece that allows more cars than it has spawn points stops when the points are used up.
 		SceneKit.Set(previous.GetComponent<Ground>(), "vehicleSCount", 5);
 		Thread spawning = new Thread(() => new Spawner(Grounds.vehiclesList, SpawnType.Vehicle).SpawnObjects(previous.gameObject)) { IsBackground = true };
 		spawning.Start();

@@ -32,7 +32,7 @@ public enum Level
 /// Four bags here pair by name with CoinBag1 to CoinBag4 in PurchaseCoinsMenuOptions, where the
 /// bags sit at values 1 to 4 after Coins.
 /// </summary>
-public enum SumlaCoins
+public enum SoomlaCoins
 {
     CoinBag1,
     CoinBag2,
@@ -93,7 +93,7 @@ public enum OptionsMenuOptions
 }
 
 /// <summary>
-/// Coins takes value 0, so each bag's value is one higher than in SumlaCoins; a cast between the
+/// Coins takes value 0, so each bag's value is one higher than in SoomlaCoins; a cast between the
 /// two enums needs that offset of 1.
 /// </summary>
 public enum PurchaseCoinsMenuOptions

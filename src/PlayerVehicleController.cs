@@ -602,7 +602,7 @@ public class PlayerVehicleController : MonoBehaviour
             // Compares the world-space contact x against half the vehicle width, which treats the
             // vehicle as centred on x = 0.
             bool hitFromLeft = contactPoint.point.x <= -vehicleWidth * 0.5f;
-            bool hitfromRight = contactPoint.point.x >= vehicleWidth * 0.5f;
+            bool hitFromRight = contactPoint.point.x >= vehicleWidth * 0.5f;
 
             if (hitFromLeft)
             {
@@ -615,7 +615,7 @@ public class PlayerVehicleController : MonoBehaviour
                     sideFireAudioSource.Play();
             }
 
-            if (hitfromRight)
+            if (hitFromRight)
             {
                 if (scratchFireRight)
                 {

@@ -37,7 +37,7 @@ public class SpawnController {
 	}
 
 	/// <summary>
-	/// Returns 0 for unknown names, which IsSpawanable then treats as a limit that no count can
+	/// Returns 0 for unknown names, which IsSpawnable then treats as a limit that no count can
 	/// stay under.
 	/// </summary>
 	public int GetSpawnLimitPerSequence(GameObject spawnObject) {
@@ -65,7 +65,7 @@ public class SpawnController {
 	/// First gate: with a sequence limit of N above 0, spawning happens only when the sequence
 	/// count is a multiple of N. For example, N = 3 allows sequences 0, 3, 6 and so on.
 	/// </summary>
-	public bool IsSpawanable(GameObject spawnObject) {
+	public bool IsSpawnable(GameObject spawnObject) {
 		int spawnSeqLimit = GetSpawnSequenceLimit(spawnObject);
 		if (spawnSeqLimit > 0 && sequenceCount % spawnSeqLimit != 0) {
 			return false;

@@ -116,7 +116,7 @@ public class Spawner {
 			spawnIndex = Random.Range(0, spawnObjectCount);
 			GameObject spawnObject = spawnObjectList[spawnIndex];
 
-			if (!lastObjectList.Contains(spawnObject.name) && spawnController.IsSpawanable(spawnObject)) {
+			if (!lastObjectList.Contains(spawnObject.name) && spawnController.IsSpawnable(spawnObject)) {
 				lastObjectList.Add(spawnObject.name);
 				spawnController.SetSpawnCount(spawnObject, 1);
 				return spawnObject;

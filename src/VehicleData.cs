@@ -184,13 +184,13 @@ public class VehicleData
 
                 // Rescans the whole list for each new car, so work grows with the square of the
                 // entries.
-                foreach (var stats1 in gunPurchaseStatusList)
+                foreach (var gunStatus in gunPurchaseStatusList)
                 {
-                    if (stats1.GetVehicleName() == vName)
+                    if (gunStatus.GetVehicleName() == vName)
                     {
-                        if (!gunList.ContainsKey(stats1.GetGunType()))
+                        if (!gunList.ContainsKey(gunStatus.GetGunType()))
                         {
-                            gunList.Add(stats1.GetGunType(), stats1.GetStatus());
+                            gunList.Add(gunStatus.GetGunType(), gunStatus.GetStatus());
                         }
                     }
                 }

@@ -9,7 +9,7 @@ public class VehicleHitController : MonoBehaviour
     public GameObject animationObject;
     public bool showOnlyOnCollision;
 
-    private TRIGGER_ENTER_CALLBACK TriggerEnterCallback1 = null;
+    private TRIGGER_ENTER_CALLBACK triggerEnterCallback = null;
 
     // Use this for initialization
     void Start()
@@ -29,9 +29,9 @@ public class VehicleHitController : MonoBehaviour
         {
             Debug.Log("Collided with vehicle layer:" + collider.gameObject.layer);
 
-            if (TriggerEnterCallback1 != null)
+            if (triggerEnterCallback != null)
             {
-                TriggerEnterCallback1();
+                triggerEnterCallback();
             }
         }
         else
@@ -78,7 +78,7 @@ public class VehicleHitController : MonoBehaviour
     public void RegisterTriggerEnterCallback(TRIGGER_ENTER_CALLBACK callback)
     {
         // Replaces any earlier callback; only one listener is kept.
-        TriggerEnterCallback1 = callback;
+        triggerEnterCallback = callback;
     }
 }
 

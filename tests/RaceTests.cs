@@ -290,16 +290,16 @@ public class RaceTests : GameTest {
 		SpawnController spawns = new SpawnController();
 		spawns.AddToList(list);
 		Random.InitState(1);
-		System.Func<bool> onceSpawns = () => Enumerable.Range(0, 60).Any(i => spawns.IsSpawanable(once));
-		Assert.True(spawns.IsSpawanable(free) && spawns.IsSpawanable(everyOther) && onceSpawns());
-		Assert.False(spawns.IsSpawanable(Spawnable("Unlisted", -1, -1)));
+		System.Func<bool> onceSpawns = () => Enumerable.Range(0, 60).Any(i => spawns.IsSpawnable(once));
+		Assert.True(spawns.IsSpawnable(free) && spawns.IsSpawnable(everyOther) && onceSpawns());
+		Assert.False(spawns.IsSpawnable(Spawnable("Unlisted", -1, -1)));
 		spawns.SetSpawnCount(once, 1);
 		Assert.False(onceSpawns());
 		spawns.UpdateSequence(list, 1);
-		Assert.False(spawns.IsSpawanable(everyOther));
-		Assert.True(spawns.IsSpawanable(free) && onceSpawns());
+		Assert.False(spawns.IsSpawnable(everyOther));
+		Assert.True(spawns.IsSpawnable(free) && onceSpawns());
 		spawns.UpdateSequence(list, 2);
-		Assert.True(spawns.IsSpawanable(everyOther));
+		Assert.True(spawns.IsSpawnable(everyOther));
 	}
 
 	[Fact]

@@ -15,7 +15,7 @@ public class CameraController : MonoBehaviour {
 	float shakeAmount = 0.3f;
 	float decreaseFactor = 0.3f;
 	void Start () {
-		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+		gameController = GameObject.FindGameObjectWithTag(GameController.TAG).GetComponent<GameController>();
 		player = gameController.GetPlayer();
 		playerCameragap = player.transform.position.z - Camera.main.transform.position.z;
 		tempVector = Vector3.zero;

@@ -34,7 +34,7 @@ public class CivilianVehicleController : MonoBehaviour, Spawnable {
 		set{spawnSequenceLimit = value;}
 	}
 	private void Awake () {
-		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+		gameController = GameObject.FindGameObjectWithTag(GameController.TAG).GetComponent<GameController>();
 		groundController = gameController.GetGroundController();
 		vehicleLayer = gameObject.layer;
 	}
@@ -115,12 +115,11 @@ public class CivilianVehicleController : MonoBehaviour, Spawnable {
 			Destroy(collider.gameObject);
 			if(hitIncured >= hitThreshold){
 				if(wreckedVehicle){
-					// The transform and rigidbody are captured before Destroy, which only takes
-					// effect at end of frame, so they are still readable below.
-					Transform trans = transform;
+					// Destroy only takes effect at end of frame, so the transform and rigidbody are
+					// still readable below.
 					Rigidbody rigidbody = transform.GetComponent<Rigidbody>();
 					Destroy(transform.gameObject);
-					GameObject vehicle = Instantiate(wreckedVehicle,trans.position,trans.rotation) as GameObject;
+					GameObject vehicle = Instantiate(wreckedVehicle,transform.position,transform.rotation) as GameObject;
           			// The wreck inherits the live velocity so it keeps moving the same way.
           			vehicle.GetComponent<Rigidbody>().velocity = rigidbody.velocity;
 					vehicle.transform.parent = groundController.GetNextGround().transform;

@@ -24,7 +24,7 @@ public class CollectibleController : MonoBehaviour, Spawnable {
 
 	}
   	public virtual void Start () {
-		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+		gameController = GameObject.FindGameObjectWithTag(GameController.TAG).GetComponent<GameController>();
   	}
 
   	public virtual void Update () {

@@ -12,7 +12,7 @@ public class FenceController : MonoBehaviour {
 
 	void Start () {
 		tempVector = Vector3.zero;
-		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+		gameController = GameObject.FindGameObjectWithTag(GameController.TAG).GetComponent<GameController>();
 		player = gameController.GetPlayer();
 	}
 	

@@ -92,7 +92,7 @@ public class GameController : MonoBehaviour {
 	void Awake(){
 		// Settings is looked up by tag in Awake, so it is ready before Start and LoadOptionsData
 		// read it. This fails if no object with that tag exists.
-		settings = GameObject.FindGameObjectWithTag ("Settings").GetComponent<Settings> ();
+		settings = GameObject.FindGameObjectWithTag (Settings.TAG).GetComponent<Settings> ();
 	}
 	void Start () {
 		adMob = GetComponent<GoogleMobileAdsDemoScript> ();

@@ -122,7 +122,7 @@ public class MainSceneController : MonoBehaviour {
 	/// </summary>
 	public void OnMainMenuInfoButtonSelected()
 	{
-		info.ShowMenu(new SHOWHIDE_CALLBACK(InfoCreditsFinishedShowing));
+		info.ShowMenu(InfoCreditsFinishedShowing);
 	}
 	
 	/// <summary>
@@ -130,7 +130,7 @@ public class MainSceneController : MonoBehaviour {
 	/// </summary>
 	public void OnMainMenuTitleButtonSelected()
 	{
-		credits.ShowMenu (new SHOWHIDE_CALLBACK(InfoCreditsFinishedShowing));
+		credits.ShowMenu (InfoCreditsFinishedShowing);
 	}
 
 	/// <summary>

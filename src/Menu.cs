@@ -18,7 +18,6 @@ public abstract class Menu : MonoBehaviour {
 	public virtual void Awake(){
 		animator = GetComponent<Animator>();
 		canvasGroup = GetComponent<CanvasGroup>();
-		var rt = GetComponent<RectTransform>();
 	}
 	public virtual void Start(){
 

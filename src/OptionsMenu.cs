@@ -54,13 +54,11 @@ public class OptionsMenu : Menu
 		switch (vehicleControlSelected) 
 		{
 		case VehicleControlOptions.Tilt:
-			// These literals must stay equal to the TILT and TOUCH constants, because
-			// OnVehicleControlButtonSelected compares the label against the constants.
-			vehicleControlButtonText.text = "TILT";
+			vehicleControlButtonText.text = TILT;
 			break;
 
 		case VehicleControlOptions.Touch:
-			vehicleControlButtonText.text = "TOUCH";
+			vehicleControlButtonText.text = TOUCH;
 			break;
 
 		}

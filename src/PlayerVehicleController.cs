@@ -121,8 +121,8 @@ public class PlayerVehicleController : MonoBehaviour
 
     private void Awake()
     {
-        gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
-        settings = GameObject.FindGameObjectWithTag("Settings").GetComponent<Settings>();
+        gameController = GameObject.FindGameObjectWithTag(GameController.TAG).GetComponent<GameController>();
+        settings = GameObject.FindGameObjectWithTag(Settings.TAG).GetComponent<Settings>();
 
         if (!frontCollider)
             Debug.LogError("Front hit collider not set");

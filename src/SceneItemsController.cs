@@ -68,8 +68,6 @@ public class SceneItemsController : MonoBehaviour {
     {
         animator = GetComponent<Animator>();
         canvasGroup = GetComponent<CanvasGroup>();
-
-        RectTransform rect = GetComponent<RectTransform>();
     }
 
     /// <summary>

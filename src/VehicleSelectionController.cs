@@ -687,7 +687,7 @@ public class VehicleSelectionController : MonoBehaviour
 
     private void RegisterCoinsPurchaseControllerCallbacks()
     {
-        coinsPurchaseController.RegisterPurchaseCoinsCallback(new PURCHASE_COINS_SUCCEEDED_CALLBACK(CoinsPurchaseSucceededCallback));
+        coinsPurchaseController.RegisterPurchaseCoinsCallback(CoinsPurchaseSucceededCallback);
     }
 
     /// <summary>
